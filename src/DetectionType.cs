@@ -1,0 +1,8 @@
+/// <summary>
+/// Shapes of detection volumes.
+/// </summary>
+public enum DetectionType
+{
+    Box,
+    Sphere
+}

@@ -1,0 +1,22 @@
+using TMPro;
+using UnityEngine;
+
+public class GameOverHandler : Singleton<GameOverHandler>
+{
+    
+    public void GameOver(string deathMessage)
+    {
+        // Needs a prefab named GameOver under a Resources folder with a GameOverUI component.
+        var pref = Resources.Load("GameOver") as GameObject;
+        var gui = Instantiate(pref, this.transform);
+        var component = gui.GetComponent<GameOverUI>();
+        component.DeathMessageText.text = deathMessage;
+        StartCoroutine(component.GameOverFade());
+        var canvasManager = Object.FindObjectOfType<CanvasManager>();
+        if (canvasManager != null)
+        {
+            // Removes only the CanvasManager component; its GameObject stays.
+            Destroy(canvasManager);
+        }
+    }
+}

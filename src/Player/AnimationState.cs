@@ -1,0 +1,14 @@
+namespace VALLATRO.Player
+{
+    /// <summary>
+    /// Player attack animation phases.
+    /// </summary>
+    public enum AnimationState
+    {
+        None,
+        Attacking,
+        Channeling,
+        Comboable,
+        Finished
+    }
+}

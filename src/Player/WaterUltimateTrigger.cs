@@ -1,0 +1,32 @@
+using UnityEngine;
+
+using VALLATRO.Player;
+
+namespace VALLATRO.Player
+{
+    /// <summary>
+    /// Behaviour script for the WaterUltimateTrigger
+    /// </summary>
+    public class WaterUltimateTrigger : MonoBehaviour
+    {
+        [SerializeField] PlayerStatsManager _playerStatsManager;
+
+        #region Methods
+        /// <summary>
+        /// Called when the Trigger enters another gameObject. causes damage to this gameobject and heals the player by the amount of damage. there is no limit to overheal
+        /// </summary>
+        private void OnTriggerEnter(Collider other)
+        {
+            var component = other.GetComponent<IDamageable>();
+            // A health of exactly zero still passes, so an enemy at zero health can still heal the
+            // player.
+            if (component != null && component.GetCurrentHealth() >= 0)
+            {
+                component.ApplyDamage(_playerStatsManager.BurstWaterDamagePerIntervall);
+                // Heals by the configured damage amount, not by the damage actually dealt.
+                Singleton<PlayerCombatHandler>.Instance.HealPlayer(_playerStatsManager.BurstWaterDamagePerIntervall);
+            }
+        }
+        #endregion
+    }
+}

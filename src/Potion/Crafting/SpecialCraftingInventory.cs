@@ -1,0 +1,54 @@
+using UnityEngine;
+using VALLATRO.Player;
+
+namespace VALLATRO.Potion.Crafting
+{
+    /// <summary>
+    /// Same as CraftingInventory but uses special ingredients and _specialSlots.
+    /// </summary>
+    public class SpecialCraftingInventory : CraftingInventory
+    {
+        /// <summary>
+        /// Does not call base.Start, so it is not subscribed to OnSegmentOpened and this
+        /// UpdateItems override is not reached from here.
+        /// </summary>
+        protected override void Start()
+        {
+            _itemData = Singleton<InventoryMain>.Instance.GetSpecialIngredients();
+
+            for (int i = 0; i < _itemData.Length; i++)
+            {
+                if (_specialSlots[i].GetType() == typeof(CraftingInventorySlot))
+                {
+                    CraftingInventorySlot currentSlot = (CraftingInventorySlot)_specialSlots[i];
+
+                    GameObject currentItemPrefab = Instantiate(_itemData[i].UIprefab, currentSlot.transform);
+                    DraggableItem currentItem = currentItemPrefab.GetComponent<DraggableItem>();
+                    currentSlot.SetupSlot(currentItem);
+                    currentItem.TopMostTransform = _parentSegment;
+                }
+                else
+                {
+                    DebugLogger.Warning($"CraftingInventory requires child with CraftingInventorySlot Component.");
+                }
+            }
+        }
+
+        protected override void UpdateItems(Segments segmentID)
+        {
+            if (segmentID == _containingSegment)
+            {
+                for (int i = 0; i < _itemData.Length; i++)
+                {
+                    if (_specialSlots[i].GetType() == typeof(CraftingInventorySlot))
+                    {
+                        CraftingInventorySlot currentSlot = (CraftingInventorySlot)_specialSlots[i];
+
+                        currentSlot.UpdateQuantity();
+                        continue;
+                    }
+                }
+            }
+        }
+    }
+}

@@ -1,0 +1,20 @@
+using VALLATRO.Player;
+using UnityEngine;
+
+namespace VALLATRO.Potion
+{
+    /// <summary>
+    /// One-off heal that adds EffectValue to CurrentHealth. No End override is present, so the heal
+    /// is kept when the duration expires.
+    /// </summary>
+    public class HealthEffect : BuffEffect
+    {
+        public override void Apply(SO_PotionData potionData, PlayerStatsManager playerStatsManager)
+        {
+            base.Apply(potionData, playerStatsManager);
+
+            _playerStatsManager.CurrentHealth += potionData.EffectValue;
+            DebugLogger.Log("Applied health potion healing");
+        }
+    }
+}

@@ -1,0 +1,16 @@
+namespace VALLATRO
+{
+    /// <summary>
+    /// Segments of the home area.
+    /// </summary>
+    public enum Segments
+    {
+        Cauldron,
+        Blackboard,
+        WeaponsRack,
+        Door,
+        Bed,
+        Chest
+    }
+
+}

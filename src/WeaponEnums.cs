@@ -1,0 +1,11 @@
+namespace VALLATRO
+{
+    /// <summary>
+    /// Weapon kinds.
+    /// </summary>
+    public enum WeaponEnums
+    {
+        Melee,
+        Range
+    }
+}
