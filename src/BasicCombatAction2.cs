@@ -1,3 +1,4 @@
+using VALLATRO;
 using VALLATRO.Player;
 using UnityEngine;
 

@@ -1,3 +1,4 @@
+using VALLATRO;
 using TMPro;
 using UnityEngine;
 

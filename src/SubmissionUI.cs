@@ -1,3 +1,4 @@
+using VALLATRO;
 using VALLATRO.Potion;
 using TMPro;
 using UnityEngine;

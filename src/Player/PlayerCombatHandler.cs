@@ -107,7 +107,7 @@ namespace VALLATRO.Player
                 damagableOBJ.ApplyDamage(_playerStatsManager.AttackDamage);
             }
             // The hit element is applied on every hit, on top of the raw damage.
-            if (_currentElement != ElementType.Null)
+            if (_currentElement != ElementType.None)
             {
                 EnemyElementHandler enemyElementHandler = other.GetComponent<EnemyElementHandler>();
                 if (enemyElementHandler != null)
@@ -124,7 +124,7 @@ namespace VALLATRO.Player
             {
                 damagableOBJ.ApplyDamage(_playerStatsManager.SpecialAttackDamage);
             }
-            if (_currentElement != ElementType.Null)
+            if (_currentElement != ElementType.None)
             {
                 EnemyElementHandler enemyElementHandler = other.GetComponent<EnemyElementHandler>();
                 if (enemyElementHandler != null)

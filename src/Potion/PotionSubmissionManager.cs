@@ -24,7 +24,7 @@ namespace VALLATRO.Potion
 
         }
 
-        public static event Action SubmissionsUpdated;
+        public static event System.Action SubmissionsUpdated;
 
         public void GenerateNewSubmissions(int submissionAmount)
         {
