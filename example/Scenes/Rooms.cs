@@ -1,0 +1,82 @@
+using System.Collections.Generic;
+using System.Linq;
+using UnityEngine;
+using VALLATRO.Dungeon;
+using VALLATRO.Enemy;
+using static Example.Host;
+
+namespace Example
+{
+    /// <summary>
+    /// The dungeon's room prefabs: for each biome a room for every set of two to four door sides, a
+    /// start room with exits north and east and an end room with entrances west and south. Doors are
+    /// direct children; north and east doors are exits, south and west entrances.
+    /// </summary>
+    public static class Rooms
+    {
+        public const float Size = 30f;
+        private static readonly Vector2Int[] Sides = { Vector2Int.up, Vector2Int.right, Vector2Int.down, Vector2Int.left };
+
+        public static void Fill(DungeonGenerator generator, SO_EnemyPack pack)
+        {
+            Set(generator, "_startRoomPrefab", Room("StartRoom", RoomType.Start, RoomShape.Curve, RoomBiome.Forest, null, Vector2Int.up, Vector2Int.right));
+            Set(generator, "_endRoomPrefab", Room("EndRoom", RoomType.Boss, RoomShape.Curve, RoomBiome.Forest, null, Vector2Int.left, Vector2Int.down));
+            var shapes = new Dictionary<RoomShape, List<Room>>();
+            foreach (RoomBiome biome in new[] { RoomBiome.Forest, RoomBiome.Graveyard })
+            {
+                for (int mask = 0; mask < 16; mask++)
+                {
+                    Vector2Int[] sides = Sides.Where((_, i) => (mask & (1 << i)) != 0).ToArray();
+                    if (sides.Length < 2) continue;
+                    RoomShape shape = sides.Length == 4 ? RoomShape.Junction : sides.Length == 3 ? RoomShape.TJunction
+                        : sides[0] == -sides[1] ? RoomShape.Corridor : RoomShape.Curve;
+                    string name = $"{biome}{shape}_{string.Join("", sides.Select(Letter))}";
+                    if (!shapes.ContainsKey(shape)) shapes[shape] = new List<Room>();
+                    shapes[shape].Add(Room(name, RoomType.Fighting, shape, biome, pack, sides));
+                }
+            }
+            Set(generator, "_corridors", shapes[RoomShape.Corridor]);
+            Set(generator, "_curves", shapes[RoomShape.Curve]);
+            Set(generator, "_tJunctions", shapes[RoomShape.TJunction]);
+            Set(generator, "_junctions", shapes[RoomShape.Junction]);
+        }
+
+        private static string Letter(Vector2Int side) => side == Vector2Int.up ? "N" : side == Vector2Int.right ? "E" : side == Vector2Int.down ? "S" : "W";
+
+        private static Room Room(string name, RoomType type, RoomShape shape, RoomBiome biome, SO_EnemyPack pack, params Vector2Int[] sides) => Engine.Asset(() =>
+        {
+            var metadata = GameData.Asset<SO_RoomMetadata>(name);
+            metadata.RoomName = name;
+            metadata.RoomType = type;
+            metadata.RoomBiome = biome;
+            metadata.EnemyPacks = pack == null ? new SO_EnemyPack[0] : new[] { pack };
+
+            var room = new GameObject(name).AddComponent<Room>();
+            Set(room, "_roomMetadata", metadata);
+            Set(room, "_roomShape", shape);
+            Set(room, "_spawners", new EnemySpawner[0]);
+            foreach (Vector2Int side in sides) room.Doors.Add(Door(room, side));
+            if (pack != null)
+            {
+                var spawner = Make("EnemySpawner", room.transform).AddComponent<EnemySpawner>();
+                Set(spawner, "_spawnRadius", 5f);
+                Set(spawner, "_innerRadius", 2f);
+            }
+            return room;
+        });
+
+        private static Door Door(Room room, Vector2Int side)
+        {
+            GameObject go = Make("Door" + Letter(side), room.transform, typeof(BoxCollider));
+            go.transform.localPosition = new Vector3(side.x, 0f, side.y) * (Size / 2f - 1f);
+            // The door's right axis points out of the room along its side.
+            go.transform.localRotation = Quaternion.Euler(0f, -Mathf.Atan2(side.y, side.x) * Mathf.Rad2Deg, 0f);
+            go.GetComponent<BoxCollider>().center = new Vector3(0f, 1f, 0f);
+            go.GetComponent<BoxCollider>().size = new Vector3(2f, 2f, 4f);
+            Make("DoorModel", go.transform, typeof(Animator));
+            var door = go.AddComponent<Door>();
+            door.DoorType = side == Vector2Int.up || side == Vector2Int.right ? DoorType.Exit : DoorType.Enter;
+            return door;
+        }
+    }
+}
