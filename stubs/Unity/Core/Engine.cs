@@ -34,8 +34,13 @@ namespace UnityEngine
         /// <summary>Empties the world: every object, queue, registry and clock starts afresh.</summary>
         public static void Reset()
         {
-            foreach (GameObject go in s_objects.ToList())
-                if (!go.destroyed && go.transform.parent == null) DestroyNow(go);
+            // Teardown messages may make new objects (a singleton asked for); they go too.
+            for (int pass = 0; pass < 10 && s_objects.Count > 0; pass++)
+            {
+                foreach (GameObject go in s_objects.ToList())
+                    if (!go.destroyed && go.transform.parent == null) DestroyNow(go);
+                s_objects.RemoveAll(g => g.destroyed);
+            }
             s_objects.Clear();
             s_destroyQueue.Clear();
             s_deferred = null;
@@ -200,15 +205,20 @@ namespace UnityEngine
             Coroutines.Tick();
             SendAll("LateUpdate");
 
+            DestroyDue();
+            SceneManager.EndOfFrame();
+            FrameEnded?.Invoke();
+        }
+
+        /// <summary>Carries out the destroys that are due; a scene load runs it too, so an object destroyed while loading (in Awake) gets no Start.</summary>
+        internal static void DestroyDue()
+        {
             foreach (var entry in s_destroyQueue.ToList())
             {
                 if (entry.time > Time.time) continue;
                 s_destroyQueue.Remove(entry);
                 DestroyNow(entry.obj);
             }
-
-            SceneManager.EndOfFrame();
-            FrameEnded?.Invoke();
         }
 
         /// <summary>Runs frames of the given length until the seconds have passed in real time.</summary>

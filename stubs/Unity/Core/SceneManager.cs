@@ -64,6 +64,7 @@ namespace UnityEngine.SceneManagement
                 Engine.UnloadScene();
                 s_active = new Scene { name = name, buildIndex = op.sceneIndex };
                 Engine.Build(build);
+                Engine.DestroyDue();
                 op.isDone = true;
                 sceneLoaded?.Invoke(s_active, LoadSceneMode.Single);
             }
