@@ -64,8 +64,8 @@ namespace Example
             Items.Add(Item(10, "Dragon Scale", ItemDataType.Ingredient | ItemDataType.Special, 2));
             Items.Add(Item(11, "Phoenix Feather", ItemDataType.Ingredient | ItemDataType.Special, 2));
             Items.Add(Potion(100, "Potion of Speed", 2, 1.5f, 5f));
-            Items.Add(Potion(101, "Potion of Health", 1, 30f, 0f));
-            Items.Add(Potion(102, "Potion of Strength", 1, 1.5f, 10f));
+            Items.Add(Potion(101, "Potion of Health", 2, 30f, 0f));
+            Items.Add(Potion(102, "Potion of Strength", 2, 1.5f, 10f));
 
             HomeStartDialogue = Line("Witch", "Welcome home, apprentice.", Line("Witch", "Look around the room."));
             BedTutorial = Line("Witch", "Sleep here once every order is done.");

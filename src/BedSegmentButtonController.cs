@@ -108,7 +108,8 @@ namespace VALLATRO
         }
 
         /// <summary>
-        /// Fades in toward opaque and holds for two seconds, then fades out. Lerp moves by a
+        /// Fades in toward opaque and holds for two seconds, then fades out, on unscaled time because
+        /// the dialogue before it stopped time. Lerp moves by a
         /// fraction each frame, so the thresholds of 0.99 and 0.01 end what would otherwise never
         /// reach 1 or 0. For example, at rate 1 and 60 fps, each frame closes about 1.7% of the
         /// remaining gap.
@@ -120,16 +121,16 @@ namespace VALLATRO
 
             while (Mathf.Abs(_endOfDayImage.color.a) < 0.99f)
             {
-                newImageColor.a = Mathf.Lerp(newImageColor.a, 1f, _imageFadeInRate * Time.deltaTime);
+                newImageColor.a = Mathf.Lerp(newImageColor.a, 1f, _imageFadeInRate * Time.unscaledDeltaTime);
                 _endOfDayImage.color = newImageColor;
                 yield return null;
             }
 
-            yield return new WaitForSeconds(2f);
+            yield return new WaitForSecondsRealtime(2f);
 
             while (Mathf.Abs(_endOfDayImage.color.a) > 0.01f)
             {
-                newImageColor.a = Mathf.Lerp(newImageColor.a, 0f, _imageFadeOutRate * Time.deltaTime);
+                newImageColor.a = Mathf.Lerp(newImageColor.a, 0f, _imageFadeOutRate * Time.unscaledDeltaTime);
                 _endOfDayImage.color = newImageColor;
                 yield return null;
             }

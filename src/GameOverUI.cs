@@ -45,12 +45,12 @@ namespace VALLATRO
             enabled = true;
 
             Color newColor = _gameOverText.color;
-            // Each frame lerps alpha toward 1 by _fadeInRate * deltaTime and stops at 0.99. For
-            // example, at rate 2 and 60 fps each frame closes about 3.3% of the remaining gap. A
-            // rate of 0 never raises the alpha.
+            // Each frame lerps alpha toward 1 by _fadeInRate * unscaledDeltaTime (so it fades while
+            // time is stopped too) and stops at 0.99. For example, at rate 2 and 60 fps each frame
+            // closes about 3.3% of the remaining gap. A rate of 0 never raises the alpha.
             while (Mathf.Abs(_gameOverText.color.a) < .99f)
             {
-                newColor.a = Mathf.Lerp(newColor.a, 1, _fadeInRate * Time.deltaTime);
+                newColor.a = Mathf.Lerp(newColor.a, 1, _fadeInRate * Time.unscaledDeltaTime);
 
                 _gameOverImage.color = newColor;
 

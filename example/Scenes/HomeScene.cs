@@ -9,9 +9,9 @@ namespace Example
 {
     /// <summary>
     /// The scene "HomeSegment", built in code as the Unity scene sets it (the cauldron's crafting and
-    /// the rack's belt are other jobs' parts). The room's highlights sit in
-    /// screen pixels (centre, 200 × 200): Cauldron (400, 300), Blackboard (800, 750), Door (1200, 500),
-    /// Bed (1600, 300), Chest (1600, 750), WeaponsRack (300, 750); each screen's back button at (60, 1020).
+    /// the rack's belt are other jobs' parts). The room's highlights sit in screen pixels (centre,
+    /// 200 × 200): Cauldron (400, 300), Blackboard (800, 750), Door (1200, 500), Bed (1600, 300),
+    /// Chest (1600, 750), WeaponsRack (300, 750); each screen's back button at (60, 1020).
     /// </summary>
     public static class HomeScene
     {
@@ -50,12 +50,7 @@ namespace Example
                 if (segment == Segments.Chest) Chest(screen.transform);
             }
 
-            Canvas pause = UI.Canvas("PauseMenu");
-            Host.Set(home, "pauseMenu", pause);
-            PauseMenu pauseMenu = pause.gameObject.AddComponent<PauseMenu>();
-            Host.Set(pauseMenu, "homeSegmentManager", home);
-            UI.Button("PauseResumeButton", pause.transform, pauseMenu.OnResumeButton);
-            UI.Button("PauseExitButton", pause.transform, pauseMenu.OnExitButton);
+            Host.Set(home, "pauseMenu", MainLevelScene.PauseMenu(null, home).AddComponent<Canvas>());
 
             GameObject hud = Host.Make("Hud", null, typeof(Canvas));
             MoneyButtonController money = hud.AddComponent<MoneyButtonController>();

@@ -35,9 +35,12 @@ namespace VALLATRO.TimeSystem
             }
 
             // This is checked every frame whatever the state; AddTime clamps to _dayLenght, so
-            // only the increment above can push past it.
+            // only the increment above can push past it. The clock stops at the day's length, so
+            // running out of time ends in one game over.
             if (_currentTime > _dayLenght)
             {
+                _currentTime = _dayLenght;
+                StopTime();
                 GameOverHandler.Instance.GameOver("You ran out of time");
             }
         }
