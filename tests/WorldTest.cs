@@ -1,8 +1,10 @@
 using System;
 using System.IO;
 using System.Linq;
+using System.Reflection;
 using Example;
 using UnityEngine;
+using VALLATRO.Player;
 using Xunit;
 
 [assembly: CollectionBehavior(DisableTestParallelization = true)]
@@ -22,6 +24,21 @@ namespace Game.Tests
             Directory.CreateDirectory(DataDir);
             Environment.SetEnvironmentVariable("GAME_DATA_DIR", DataDir);
             Engine.Reset();
+            ResetGameStatics();
+        }
+
+        /// <summary>
+        /// The player's input and animation state are statics that outlive a test as they outlive a
+        /// scene; a player's run starts with them fresh.
+        /// </summary>
+        private static void ResetGameStatics()
+        {
+            const BindingFlags statics = BindingFlags.Static | BindingFlags.Public | BindingFlags.NonPublic;
+            InputBuffer.MovementInput = Vector2.zero;
+            InputBuffer.LookVector = Vector3.zero;
+            foreach (string list in new[] { "_actions", "_durations" })
+                ((System.Collections.IList)typeof(InputBuffer).GetField(list, statics).GetValue(null)).Clear();
+            AnimationStateHandler.SetAnimationState(default);
         }
 
         protected static void Start(string scene) => Host.Start(scene);
