@@ -1,9 +1,11 @@
 using System.Collections.Generic;
+using System.Linq;
 using UnityEngine;
 using VALLATRO;
 using VALLATRO.Dialogue;
 using VALLATRO.Player;
 using VALLATRO.Potion;
+using VALLATRO.Potion.Crafting;
 
 namespace Example
 {
@@ -19,6 +21,7 @@ namespace Example
         public readonly PlayerStats PlayerStats;
         public readonly SO_DialogueLine HomeStartDialogue, BedTutorial, BlackboardTutorial, CauldronTutorial, WeaponRackTutorial;
         public readonly SO_DialogueList SuccessDialogues, FailureDialogues;
+        public readonly SO_RecipeList Recipes;
 
         private GameData()
         {
@@ -61,11 +64,20 @@ namespace Example
             Items.Add(Item(2, "Fire Root", ItemDataType.Ingredient | ItemDataType.Red, 5));
             Items.Add(Item(3, "Sunpetal", ItemDataType.Ingredient | ItemDataType.Yellow, 5));
             Items.Add(Item(4, "Toad Moss", ItemDataType.Ingredient | ItemDataType.Green, 5));
-            Items.Add(Item(10, "Dragon Scale", ItemDataType.Ingredient | ItemDataType.Special, 2));
-            Items.Add(Item(11, "Phoenix Feather", ItemDataType.Ingredient | ItemDataType.Special, 2));
+            Items.Add(Item(10, "Dragon Scale", ItemDataType.Ingredient | ItemDataType.Special, 1, false));
+            Items.Add(Item(11, "Phoenix Feather", ItemDataType.Ingredient | ItemDataType.Special, 1, false));
             Items.Add(Potion(100, "Potion of Speed", 2, 1.5f, 5f));
             Items.Add(Potion(101, "Potion of Health", 2, 30f, 0f));
             Items.Add(Potion(102, "Potion of Strength", 2, 1.5f, 10f));
+
+            // The cauldron takes the first recipe with the most categories, all of them present.
+            Recipes = Asset<SO_RecipeList>("Recipes");
+            Host.Set(Recipes, "_recipes", new List<SO_PotionRecipe>
+            {
+                Recipe("Potion of Strength", "Sunpetal, Fire Root and a special ingredient.", ItemDataType.Yellow, ItemDataType.Red, ItemDataType.Special),
+                Recipe("Potion of Speed", "Bluebell and Fire Root.", ItemDataType.Blue, ItemDataType.Red),
+                Recipe("Potion of Health", "Bluebell and Toad Moss.", ItemDataType.Blue, ItemDataType.Green),
+            });
 
             HomeStartDialogue = Line("Witch", "Welcome home, apprentice.", Line("Witch", "Look around the room."));
             BedTutorial = Line("Witch", "Sleep here once every order is done.");
@@ -96,6 +108,15 @@ namespace Example
             Host.Set(potion, "_effectValue", effectValue);
             Host.Set(potion, "_duration", duration);
             return potion;
+        }
+
+        /// <summary>A recipe for the named potion; its categories are ingredient item types.</summary>
+        private SO_PotionRecipe Recipe(string potion, string description, params ItemDataType[] categories)
+        {
+            SO_PotionRecipe recipe = Asset<SO_PotionRecipe>(potion + " Recipe");
+            Host.Set(recipe, "_requiredCategories", categories.Select(c => ItemDataType.Ingredient | c).ToArray());
+            Host.Set(recipe, "_potionData", Items.Find(i => i.ItemName == potion));
+            return Host.Set(recipe, "_recipeDescription", description);
         }
 
         /// <summary>A dialogue line; the speaker's name is its picture's name.</summary>

@@ -109,8 +109,8 @@ namespace VALLATRO
         public virtual void OnEndDrag(PointerEventData eventData)
         {
             // A drop sent back to the last parent re-adds the item to its origin slot, restoring
-            // the entry removed at drag start.
-            if (ParentAfterDrag == _lastParent)
+            // the entry removed at drag start, unless that slot took the item back in its OnDrop.
+            if (ParentAfterDrag == _lastParent && _parent.ItemInSlot != this)
             {
                 _parent.Add(this);
             }

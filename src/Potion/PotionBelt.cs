@@ -26,12 +26,13 @@ namespace VALLATRO.Potion
 
         public override void Remove(SO_ItemData itemData)
         {
-            // Clears every slot that holds this item, not only the first.
+            // Clears every slot that holds this item, not only the first, and its hotbar slot.
             for (int i = 0; i < _potions.Length; i++)
             {
                 if (_potions[i] == itemData)
                 {
                     _potions[i] = null;
+                    InventoryHotbar.Instance.ClearSlot(i);
                 }
             }
         }

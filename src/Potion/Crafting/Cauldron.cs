@@ -149,9 +149,9 @@ namespace VALLATRO.Potion.Crafting
                 return;
             }
 
-            // Greedy match: each required category uses up one matching ingredient. A recipe has
-            // to beat the best count so far, so it needs at least 2 matches, and on a tie the
-            // earlier recipe wins.
+            // Greedy match: each required category uses up one matching ingredient. A recipe is
+            // picked only with all its categories present, and has to beat the best count so far,
+            // so it needs at least 2 matches, and on a tie the earlier recipe wins.
             int tempValidCategoryMatches = 0;
             int tempMostCategoryMatches = 1;
             List<ItemDataType> tempList = tempItemTypes.ToList();
@@ -159,6 +159,9 @@ namespace VALLATRO.Potion.Crafting
             _potentialRecipe = null;
             foreach (var item in _potionRecipes)
             {
+                // Each recipe is counted afresh against all the ingredients.
+                tempValidCategoryMatches = 0;
+                tempList = tempItemTypes.ToList();
                 for (int i = 0; i < item.RequiredCategories.Length; i++)
                 {
                     if (tempList.Contains(item.RequiredCategories[i]))
@@ -168,19 +171,15 @@ namespace VALLATRO.Potion.Crafting
                     }
                     else
                     {
-                        // A missing category discards this recipe's progress. Matches already
-                        // counted may still have set _potentialRecipe, so a partial prefix of at
-                        // least 2 can be selected.
-                        tempValidCategoryMatches = 0;
-                        tempList = tempItemTypes.ToList();
+                        // A missing category discards this recipe.
                         break;
                     }
+                }
 
-                    if (tempValidCategoryMatches > tempMostCategoryMatches)
-                    {
-                        _potentialRecipe = item;
-                        tempMostCategoryMatches = tempValidCategoryMatches;
-                    }
+                if (tempValidCategoryMatches == item.RequiredCategories.Length && tempValidCategoryMatches > tempMostCategoryMatches)
+                {
+                    _potentialRecipe = item;
+                    tempMostCategoryMatches = tempValidCategoryMatches;
                 }
             }
 

@@ -10,8 +10,7 @@ namespace VALLATRO.Potion.Crafting
     public class SO_PotionRecipe : ScriptableObject
     {
         /// <summary>
-        /// Defaults to three entries; the order matters because Cauldron stops at the first
-        /// category that is missing.
+        /// Defaults to three entries; Cauldron picks the recipe only when all of them are in it.
         /// </summary>
         [SerializeField] private ItemDataType[] _requiredCategories = new ItemDataType[3];
         [SerializeField] private SO_PotionData _potionData;
