@@ -1,4 +1,5 @@
 using System;
+using System.Linq;
 using UnityEngine;
 
 namespace Example
@@ -11,7 +12,7 @@ namespace Example
     {
         public static void Main(string[] args)
         {
-            Host.Start(args.Length > 0 ? args[0] : "Menu");
+            Host.Start(args.Length > 0 ? args[0] : "Menu", args.Skip(1).ToArray());
             string line;
             while (!Engine.QuitRequested && (line = Console.ReadLine()) != null)
             {

@@ -47,6 +47,7 @@ namespace VALLATRO
         public override void EnterState()
         {
             _transition = false;
+            _transitionTime = Time.time + _transitionTimeDelay;
         }
 
         public override void OnUpdate()

@@ -4,6 +4,7 @@ using UnityEngine;
 using UnityEngine.UI;
 using VALLATRO;
 using VALLATRO.Dungeon;
+using VALLATRO.Enemy;
 using VALLATRO.Player;
 using static Example.Host;
 
@@ -35,7 +36,10 @@ namespace Example
             Set(generator, "_randomizeSeed", false);
             Set(generator, "_stringSeed", Seed);
             Set(generator, "_roomSize", (int)Rooms.Size);
-            Rooms.Fill(generator, Enemies.Pack("MeleePack", Enemies.Melee()));
+            ScriptableObjectObjectPool pool = Enemies.ProjectilePool();
+            Set(Make("StartObjectPool").AddComponent<StartObjectPool>(), "scriptableObjectObjectPool", pool);
+            Rooms.Fill(generator, room => MiniBossPrefab.Build(room, pool), Enemies.Pack("MeleePack", Enemies.Melee()),
+                Enemies.Pack("MixedPack", Enemies.Charger(), Enemies.Ranged(pool)));
 
             GameObject player = PlayerPrefab.Build(Vector3.zero);
             PlayerPrefab.Hotbar(player);

@@ -28,7 +28,9 @@ namespace Example
             player.tag = "Player";
             player.transform.position = position;
             var capsule = player.GetComponent<CapsuleCollider>();
-            capsule.center = new Vector3(0f, 1f, 0f);
+            // The capsule reaches a little into the floor, so a ray along the floor (an enemy's sight from its
+            // feet) meets it.
+            capsule.center = new Vector3(0f, 0.9f, 0f);
             capsule.radius = 0.5f;
             capsule.height = 2f;
             player.GetComponent<Rigidbody>().isKinematic = true;
@@ -59,6 +61,7 @@ namespace Example
             foreach (var damage in player.GetComponentsInChildren<ApplyDamage>(true)) Set(damage, "_playerCombatHandler", combat);
             Set(special.GetComponent<ApplySpecialAttackDamage>(), "_playerCombatHandler", combat);
             Set(player.AddComponent<WaterUltimateHandler>(), "_waterUltimateCollider", water);
+            Set(player.AddComponent<SpecialAttack1Handler>(), "_specialAttack1Collider", special);
 
             Set(model.AddComponent<AnimationEventHandler>(), "_playerActionHandler", actions);
             var events = model.GetComponent<AnimationEventHandler>();
@@ -130,6 +133,17 @@ namespace Example
             return player;
         }
 
+        /// <summary>
+        /// The loadout the weapons rack sets on the PlayerStats asset: weapon ("Melee" or "Range"), then the
+        /// element of the hits, then the ultimate's; the scene reads them when it loads.
+        /// </summary>
+        public static void Loadout(PlayerStats stats, params string[] words)
+        {
+            if (words.Length > 0) stats._Weapon = Enum.Parse<WeaponEnums>(words[0], true);
+            if (words.Length > 1) stats._NormalElementType = Enum.Parse<ElementType>(words[1], true);
+            if (words.Length > 2) stats._UltimateElementType = Enum.Parse<ElementType>(words[2], true);
+        }
+
         /// <summary>The Hotbar of the dungeon HUD, wired to the HotbarSlot1-4 actions.</summary>
         public static void Hotbar(GameObject player)
         {
@@ -173,6 +187,9 @@ namespace Example
             GameObject projectile = new GameObject(name, typeof(SphereCollider), typeof(Rigidbody));
             projectile.GetComponent<SphereCollider>().isTrigger = true;
             projectile.GetComponent<SphereCollider>().radius = 0.3f;
+            // The launch is an impulse of speed × fixed step, so a mass of one fixed step makes the body fly
+            // at speed, as its travelled distance counts.
+            projectile.GetComponent<Rigidbody>().mass = 0.02f;
             var damage = projectile.AddComponent<RangeCombatApplyDamage>();
             Set(damage, "speed", speed);
             Set(damage, "_rb", projectile.GetComponent<Rigidbody>());

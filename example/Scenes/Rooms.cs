@@ -1,3 +1,4 @@
+using System;
 using System.Collections.Generic;
 using System.Linq;
 using UnityEngine;
@@ -17,13 +18,17 @@ namespace Example
         public const float Size = 30f;
         private static readonly Vector2Int[] Sides = { Vector2Int.up, Vector2Int.right, Vector2Int.down, Vector2Int.left };
 
-        public static void Fill(DungeonGenerator generator, SO_EnemyPack pack)
+        /// <summary>Fills the generator's room prefabs; each biome's rooms get the pack of its index, the end room the boss.</summary>
+        public static void Fill(DungeonGenerator generator, Action<Transform> endRoom, params SO_EnemyPack[] packs)
         {
             Set(generator, "_startRoomPrefab", Room("StartRoom", RoomType.Start, RoomShape.Curve, RoomBiome.Forest, null, Vector2Int.up, Vector2Int.right));
-            Set(generator, "_endRoomPrefab", Room("EndRoom", RoomType.Boss, RoomShape.Curve, RoomBiome.Forest, null, Vector2Int.left, Vector2Int.down));
+            Room end = Room("EndRoom", RoomType.Boss, RoomShape.Curve, RoomBiome.Forest, null, Vector2Int.left, Vector2Int.down);
+            Engine.Asset(() => { endRoom(end.transform); return end; });
+            Set(generator, "_endRoomPrefab", end);
             var shapes = new Dictionary<RoomShape, List<Room>>();
             foreach (RoomBiome biome in new[] { RoomBiome.Forest, RoomBiome.Graveyard })
             {
+                SO_EnemyPack pack = packs[(int)biome % packs.Length];
                 for (int mask = 0; mask < 16; mask++)
                 {
                     Vector2Int[] sides = Sides.Where((_, i) => (mask & (1 << i)) != 0).ToArray();

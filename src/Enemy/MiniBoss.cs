@@ -99,7 +99,7 @@ namespace VALLATRO.Enemy
                 body.ChangeStateDeath();
                 headFirstPhase.ChangeStateDeath();
             }
-            else if ( _currentHealth <= _transitionHealth)
+            else if (!_inSecondPhase && _currentHealth <= _transitionHealth)
             {
                 DebugLogger.Log("Mini Boss Transition");
                 PhaseTransition();
@@ -120,7 +120,7 @@ namespace VALLATRO.Enemy
                 body.ChangeStateDeath();
                 headFirstPhase.ChangeStateDeath();
             }
-            else if ( _currentHealth <= _transitionHealth)
+            else if (!_inSecondPhase && _currentHealth <= _transitionHealth)
             {
                 DebugLogger.Log("Mini Boss Transition");
                 PhaseTransition();

@@ -12,7 +12,7 @@ namespace UnityEngine.AI
     /// y: agents walk the floor), by at most speed × seconds, never past the destination, and stops once within
     /// stoppingDistance. It turns toward its movement at angularSpeed when updateRotation is set.
     /// As in Unity, SetDestination, isStopped, ResetPath, Move and remainingDistance on an inactive agent log an error
-    /// and do nothing; disabling the agent loses its path.
+    /// and do nothing; disabling the agent loses its path; ResetPath also ends isStopped.
     /// </summary>
     public class NavMeshAgent : Behaviour
     {
@@ -71,10 +71,12 @@ namespace UnityEngine.AI
             return true;
         }
 
+        /// <summary>Clears the path and, as in Unity, lets a stopped agent move again on its next destination.</summary>
         public void ResetPath()
         {
             if (!Check("ResetPath")) return;
             m_HasPath = false;
+            m_IsStopped = false;
             m_Velocity = Vector3.zero;
         }
 
