@@ -260,22 +260,26 @@ namespace Game.Tests
         }
 
         [Fact]
-        public void TheDoorLoadsTheDungeonAndReturningHomePutsBeltPotionsBack()
+        public void TheDoorLoadsTheDungeonAndItsExitLeadsHomeWithTheBeltPotionsBack()
         {
             Start("HomeSegment");
             Play("wait 0.1");
             SO_PotionData potion = (SO_PotionData)Item("Potion of Speed");
             int quantity = potion.ItemQuantity;
             InventoryHotbar.Instance.SetHotbarSlot(potion, 0);
-            Play("click 1200 500", "button GoButton", "wait 0.1");
+            Play("click 1200 500", "button GoButton", "wait 1");
             Assert.Equal("MainLevel", SceneManager.GetActiveScene().name);
 
-            CanvasManager canvas = Object.FindObjectOfType<CanvasManager>() ?? new GameObject("Canvas").AddComponent<CanvasManager>();
-            canvas.ReturnToHomeSegment();
-            Play("wait 0.1");
+            Play("press Move 0 -1", "wait 2.5", "release Move");
+            Assert.True(Host.Find("ExitPopup").activeInHierarchy);
+            Play("button ReturnHomeButton", "wait 0.1");
             Assert.Equal("HomeSegment", SceneManager.GetActiveScene().name);
             Assert.Equal(quantity + 1, potion.ItemQuantity);
             Assert.Null(InventoryHotbar.Instance.PotionDataSlots[0]);
+
+            // The dungeon's own player and HUD come back on the next run.
+            Play("click 1200 500", "button GoButton", "wait 1");
+            Assert.Equal("100/100", Text("HealthValue"));
         }
     }
 }

@@ -21,7 +21,8 @@ namespace Example
             Make("CooldownHandler", null, typeof(CooldownHandler));
             var surface = Make("NormalSurface", null, typeof(NavMeshSurface)).GetComponent<NavMeshSurface>();
             surface.BuildNavMesh();
-            Set(Make("NavMeshManager").AddComponent<NavMeshManager>(), "_navMeshSurfaces", new[] { surface, surface });
+            var navMeshManager = Set(Make("NavMeshManager").AddComponent<NavMeshManager>(), "_navMeshSurfaces", new[] { surface, surface });
+            SceneOnly(navMeshManager);
 
             var metadata = GameData.Asset<SO_RoomMetadata>("TutorialRoom");
             metadata.RoomName = "TutorialRoom";

@@ -58,11 +58,22 @@ namespace Example
             Set(cameraFade, "_canvasGroup", fade.GetComponent<CanvasGroup>());
             fade.GetComponent<CanvasGroup>().alpha = 1f;
             var dungeonManager = Make("DungeonManager").AddComponent<DungeonManager>();
+            SceneOnly(dungeonManager, navMeshManager);
             Set(dungeonManager, "_dungeonGenerator", generator);
             Set(dungeonManager, "_cameraFade", cameraFade);
 
             GameObject canvas = Make("DungeonCanvas", null, typeof(Canvas));
-            Set(canvas.AddComponent<CanvasManager>(), "pauseMenu", PauseMenu(canvas.transform, null));
+            var canvasManager = Set(canvas.AddComponent<CanvasManager>(), "pauseMenu", PauseMenu(canvas.transform, null));
+
+            // The level's exit in the start room's south-west corner, with its popup.
+            GameObject exit = Make("LevelExit", null, typeof(BoxCollider));
+            exit.transform.position = new Vector3(-10f, 0f, -10f);
+            exit.GetComponent<BoxCollider>().size = new Vector3(2f, 2f, 2f);
+            GameObject popup = Make("ExitPopup", canvas.transform, typeof(Image));
+            var levelManager = Set(exit.AddComponent<LevelManager>(), "popup", popup);
+            Set(levelManager, "collider", exit.GetComponent<BoxCollider>());
+            Make("ReturnHomeButton", popup.transform, typeof(Image), typeof(Button)).GetComponent<Button>().onClick.AddListener(canvasManager.ReturnToHomeSegment);
+            Make("StayButton", popup.transform, typeof(Image), typeof(Button)).GetComponent<Button>().onClick.AddListener(levelManager.CloseUI);
         }
 
         /// <summary>The pause menu with its Resume, Home and Exit buttons wired to PauseMenu.</summary>

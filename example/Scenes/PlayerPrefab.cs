@@ -88,6 +88,7 @@ namespace Example
             Set(pool, "_parentObjectForPooledObjects", pooled);
 
             var vfx = player.AddComponent<VFXHandler>();
+            SceneOnly(combat, actions, vfx, player.GetComponent<WaterUltimateHandler>(), player.GetComponent<SpecialAttack1Handler>());
             Set(vfx, "_playerStatsManager", stats);
             foreach (string field in new[] { "_movespeedBuffVFX_leftLeg", "_movespeedBuffVFX_rightLeg", "_fireUltimateVFX", "_basicAttack1VFX", "_basicAttack2VFX" })
                 Set(vfx, field, Make(field.TrimStart('_'), player.transform));

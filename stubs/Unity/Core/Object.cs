@@ -65,7 +65,7 @@ namespace UnityEngine
                 if (!go.activeInHierarchy) continue;
                 if (type.IsInstanceOfType(go)) return go;
                 foreach (Component c in go.components)
-                    if (type.IsInstanceOfType(c) && !(c is Behaviour b && !b.enabled)) return c;
+                    if (type.IsInstanceOfType(c)) return c;
             }
             return null;
         }
