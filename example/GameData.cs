@@ -69,6 +69,9 @@ namespace Example
             Items.Add(Potion(100, "Potion of Speed", 2, 1.5f, 5f));
             Items.Add(Potion(101, "Potion of Health", 2, 30f, 0f));
             Items.Add(Potion(102, "Potion of Strength", 2, 1.5f, 10f));
+            Items.Add(Potion(103, "Potion of Dashing", 1, 1.5f, 10f));
+            Items.Add(Potion(104, "Potion of Reach", 1, 1.5f, 10f));
+            Items.Add(Potion(105, "Potion of the Wide Strike", 1, 1.5f, 10f));
 
             // The cauldron takes the first recipe with the most categories, all of them present.
             Recipes = Asset<SO_RecipeList>("Recipes");
@@ -77,6 +80,9 @@ namespace Example
                 Recipe("Potion of Strength", "Sunpetal, Fire Root and a special ingredient.", ItemDataType.Yellow, ItemDataType.Red, ItemDataType.Special),
                 Recipe("Potion of Speed", "Bluebell and Fire Root.", ItemDataType.Blue, ItemDataType.Red),
                 Recipe("Potion of Health", "Bluebell and Toad Moss.", ItemDataType.Blue, ItemDataType.Green),
+                Recipe("Potion of Dashing", "Fire Root and Toad Moss.", ItemDataType.Red, ItemDataType.Green),
+                Recipe("Potion of Reach", "Sunpetal and Toad Moss.", ItemDataType.Yellow, ItemDataType.Green),
+                Recipe("Potion of the Wide Strike", "Two Sunpetals and a special ingredient.", ItemDataType.Yellow, ItemDataType.Yellow, ItemDataType.Special),
             });
 
             HomeStartDialogue = Line("Witch", "Welcome home, apprentice.", Line("Witch", "Look around the room."));

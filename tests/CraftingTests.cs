@@ -96,11 +96,11 @@ namespace Game.Tests
             Assert.Equal("Sunpetal, Fire Root and a special ingredient.", Text("RecipeDescription"));
             Play("click 1400 100");
             Assert.Equal("Potion of Strength", Text("RecipePotionName"));
-            Play("click 1600 100", "click 1600 100", "click 1600 100");
-            Assert.Equal("Potion of Health", Text("RecipePotionName"));
-            Assert.Equal("Potion of Health", Find<Image>("RecipePotionImage").sprite.name);
+            Play("click 1600 100", "click 1600 100", "click 1600 100", "click 1600 100", "click 1600 100", "click 1600 100");
+            Assert.Equal("Potion of the Wide Strike", Text("RecipePotionName"));
+            Assert.Equal("Potion of the Wide Strike", Find<Image>("RecipePotionImage").sprite.name);
             Play("click 1400 100");
-            Assert.Equal("Potion of Speed", Text("RecipePotionName"));
+            Assert.Equal("Potion of Reach", Text("RecipePotionName"));
             Play("click 1800 100");
             Assert.False(Active("RecipeBook"));
         }

@@ -15,6 +15,9 @@ namespace Example
             ("Potion of Speed", typeof(SpeedEffect)),
             ("Potion of Health", typeof(HealthEffect)),
             ("Potion of Strength", typeof(DamageEffect)),
+            ("Potion of Dashing", typeof(DashEffect)),
+            ("Potion of Reach", typeof(RangeEffect)),
+            ("Potion of the Wide Strike", typeof(AoERangeEffect)),
         };
 
         public static void Attach(GameData data)
