@@ -10,8 +10,8 @@ namespace UnityEngine.AI
     /// has no mesh shape). Each frame, after the Update messages and with the frame's scaled seconds, an active agent
     /// with a path that is not stopped moves in a straight line toward its destination at its height (it keeps its own
     /// y: agents walk the floor), by at most speed × seconds, never past the destination, and stops once within
-    /// stoppingDistance. It turns toward its movement at angularSpeed when updateRotation is set.
-    /// As in Unity, SetDestination, isStopped, ResetPath, Move and remainingDistance on an inactive agent log an error
+    /// stoppingDistance. It turns toward its movement.
+    /// As in Unity, SetDestination, isStopped, ResetPath and Move on an inactive agent log an error
     /// and do nothing; disabling the agent loses its path; ResetPath also ends isStopped.
     /// </summary>
     public class NavMeshAgent : Behaviour
@@ -25,7 +25,6 @@ namespace UnityEngine.AI
         private bool m_IsStopped;
         private bool m_HasPath;
         private Vector3 m_Destination;
-        private Vector3 m_Velocity;
 
         static NavMeshAgent()
         {
@@ -36,31 +35,13 @@ namespace UnityEngine.AI
         public NavMeshAgent() { s_agents.Add(this); }
 
         public float speed { get => m_Speed; set => m_Speed = value; }
-        /// <summary>Degrees a second the agent turns toward its movement.</summary>
-        public float angularSpeed { get => m_AngularSpeed; set => m_AngularSpeed = value; }
         public float stoppingDistance { get => m_StoppingDistance; set => m_StoppingDistance = value; }
-        public bool updateRotation { get => m_UpdateRotation; set => m_UpdateRotation = value; }
-
-        /// <summary>The destination of the path; the agent's own position when it has none.</summary>
-        public Vector3 destination
-        {
-            get => m_HasPath ? m_Destination : transform.position;
-            set => SetDestination(value);
-        }
-
-        public bool hasPath => m_HasPath && Active;
-
-        /// <summary>The velocity of the last frame's move (zero while standing).</summary>
-        public Vector3 velocity => Active ? m_Velocity : Vector3.zero;
 
         public bool isStopped
         {
             get => Check("isStopped") && m_IsStopped;
             set { if (Check("isStopped")) m_IsStopped = value; }
         }
-
-        /// <summary>The straight-line distance to the destination at the agent's height; 0 without a path.</summary>
-        public float remainingDistance => Check("GetRemainingDistance") && m_HasPath ? Flat(m_Destination - transform.position).magnitude : 0f;
 
         /// <summary>Sets the destination and starts the path (an isStopped agent keeps standing, as in Unity).</summary>
         public bool SetDestination(Vector3 target)
@@ -77,7 +58,6 @@ namespace UnityEngine.AI
             if (!Check("ResetPath")) return;
             m_HasPath = false;
             m_IsStopped = false;
-            m_Velocity = Vector3.zero;
         }
 
         /// <summary>Puts the agent at the position at once, without walking, and drops its path.</summary>
@@ -85,7 +65,6 @@ namespace UnityEngine.AI
         {
             transform.position = newPosition;
             m_HasPath = false;
-            m_Velocity = Vector3.zero;
             return Active;
         }
 
@@ -118,10 +97,8 @@ namespace UnityEngine.AI
             if (!Active)
             {
                 m_HasPath = false;
-                m_Velocity = Vector3.zero;
                 return;
             }
-            m_Velocity = Vector3.zero;
             if (!m_HasPath || m_IsStopped || dt <= 0f) return;
             Vector3 to = Flat(m_Destination - transform.position);
             float distance = to.magnitude;
@@ -132,7 +109,6 @@ namespace UnityEngine.AI
             transform.position = travel >= distance - 1e-4f
                 ? new Vector3(m_Destination.x, from.y, m_Destination.z)
                 : from + direction * travel;
-            m_Velocity = (transform.position - from) / dt;
             if (m_UpdateRotation)
                 transform.rotation = Quaternion.RotateTowards(transform.rotation, Quaternion.LookRotation(direction), m_AngularSpeed * dt);
         }

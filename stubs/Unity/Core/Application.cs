@@ -12,8 +12,6 @@ namespace UnityEngine
                 ? dir
                 : Path.Combine(Environment.GetFolderPath(Environment.SpecialFolder.UserProfile), ".game-data");
 
-        public static bool isPlaying => true;
-
         public static void Quit()
         {
             Debug.Log("Application.Quit");

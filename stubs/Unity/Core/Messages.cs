@@ -40,8 +40,6 @@ namespace UnityEngine
             }
         }
 
-        internal static bool Has(Component c, string message) => Find(c.GetType(), message) != null;
-
         /// <summary>Calls the message if the component has it; an exception is logged, as Unity does.</summary>
         internal static object Send(Component c, string message, params object[] args)
         {

@@ -36,7 +36,6 @@ namespace UnityEngine
 
         public override string ToString() => $"{name} ({GetType().Name})";
 
-        public static Object Instantiate(Object original) => Cloner.Clone(original, null, false, null, null);
         public static T Instantiate<T>(T original) where T : Object => (T)Cloner.Clone(original, null, false, null, null);
         public static T Instantiate<T>(T original, Transform parent) where T : Object => Instantiate(original, parent, false);
         public static T Instantiate<T>(T original, Transform parent, bool instantiateInWorldSpace) where T : Object
@@ -47,8 +46,6 @@ namespace UnityEngine
             => (T)Cloner.Clone(original, parent, true, position, rotation);
 
         public static void Destroy(Object obj) => Engine.QueueDestroy(obj, 0f);
-        public static void Destroy(Object obj, float t) => Engine.QueueDestroy(obj, t);
-        public static void DestroyImmediate(Object obj) => Engine.DestroyNow(obj);
 
         public static void DontDestroyOnLoad(Object target)
         {

@@ -5,13 +5,12 @@ using UnityEngine.Events;
 
 namespace UnityEngine.SceneManagement
 {
-    public enum LoadSceneMode { Single, Additive }
+    public enum LoadSceneMode { Single }
 
     public struct Scene
     {
         public string name { get; internal set; }
         public int buildIndex { get; internal set; }
-        public bool IsValid() => name != null;
     }
 
     public static class SceneManager
@@ -32,7 +31,6 @@ namespace UnityEngine.SceneManagement
         public static Scene GetActiveScene() => s_active;
 
         public static void LoadScene(string sceneName) => LoadSceneAsync(sceneName);
-        public static void LoadScene(int sceneBuildIndex) => LoadScene(s_scenes[sceneBuildIndex].name);
 
         public static AsyncOperation LoadSceneAsync(string sceneName)
         {
@@ -86,6 +84,5 @@ namespace UnityEngine
         internal int sceneIndex;
         public bool allowSceneActivation { get; set; } = true;
         public bool isDone { get; internal set; }
-        public float progress => isDone ? 1f : 0.9f;
     }
 }

@@ -6,9 +6,9 @@ using UnityEngine.InputSystem.Controls;
 
 namespace UnityEngine.InputSystem
 {
-    public enum InputActionPhase { Disabled, Waiting, Started, Performed, Canceled }
+    public enum InputActionPhase { Waiting, Started, Performed, Canceled }
 
-    public enum InputActionType { Value, Button, PassThrough }
+    public enum InputActionType { Value, Button }
 
     /// <summary>
     /// An action. The host drives it: Press raises started and performed, Release raises canceled.
@@ -29,15 +29,10 @@ namespace UnityEngine.InputSystem
         }
 
         public string name => _name;
-        public InputActionType type => _type;
-        public InputActionPhase phase => _phase;
 
         public event Action<CallbackContext> started;
         public event Action<CallbackContext> performed;
         public event Action<CallbackContext> canceled;
-
-        /// <summary>The current value: what the last Press gave, default after Release.</summary>
-        public TValue ReadValue<TValue>() where TValue : struct => Convert<TValue>(_value);
 
         /// <summary>
         /// Host hook. Button action: started then performed, with the value (default 1f); pressing a
@@ -71,17 +66,11 @@ namespace UnityEngine.InputSystem
             _phase = InputActionPhase.Waiting;
         }
 
-        internal void ResetState()
-        {
-            _value = null;
-            _phase = InputActionPhase.Waiting;
-        }
-
         private void Raise(InputActionPhase phase, Action<CallbackContext> handlers)
         {
             _phase = phase;
             if (handlers == null) return;
-            var context = new CallbackContext(this, phase, _value);
+            var context = new CallbackContext(phase, _value);
             foreach (Action<CallbackContext> h in handlers.GetInvocationList())
             {
                 try { h(context); }
@@ -130,25 +119,19 @@ namespace UnityEngine.InputSystem
 
         public struct CallbackContext
         {
-            private readonly InputAction _action;
             private readonly InputActionPhase _phase;
             private readonly object _value;
 
-            internal CallbackContext(InputAction action, InputActionPhase phase, object value)
+            internal CallbackContext(InputActionPhase phase, object value)
             {
-                _action = action;
                 _phase = phase;
                 _value = value;
             }
 
-            public InputAction action => _action;
-            public InputActionPhase phase => _phase;
             public bool started => _phase == InputActionPhase.Started;
             public bool performed => _phase == InputActionPhase.Performed;
-            public bool canceled => _phase == InputActionPhase.Canceled;
 
             public TValue ReadValue<TValue>() where TValue : struct => Convert<TValue>(_value);
-            public bool ReadValueAsButton() => Magnitude(_value) >= 0.5f;
         }
     }
 
@@ -179,11 +162,6 @@ namespace UnityEngine.InputSystem
             if (throwIfNotFound) throw new ArgumentException($"No action '{actionNameOrId}' in '{this.name}'", nameof(actionNameOrId));
             return null;
         }
-
-        public InputAction this[string actionNameOrId]
-            => FindAction(actionNameOrId) ?? throw new KeyNotFoundException($"Cannot find action '{actionNameOrId}' in '{name}'");
-
-        public IEnumerable<InputAction> actions => _actions.AsReadOnly();
     }
 
     /// <summary>Holds the player's actions. Handlers bound with Bind ("Invoke Unity Events") run only while it is active and enabled.</summary>

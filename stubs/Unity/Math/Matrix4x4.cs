@@ -1,13 +1,13 @@
 // Stand-in for UnityEngine.Matrix4x4 (Unity engine maths).
 namespace UnityEngine
 {
-    /// <summary>A 4x4 transform matrix (column vectors: mRowColumn). Only rotation and point/vector transforms.</summary>
+    /// <summary>A 4x4 transform matrix (column vectors: mRowColumn). Only rotation and point transforms.</summary>
     public struct Matrix4x4
     {
-        public float m00, m10, m20, m30;
-        public float m01, m11, m21, m31;
-        public float m02, m12, m22, m32;
-        public float m03, m13, m23, m33;
+        public float m00, m10, m20;
+        public float m01, m11, m21;
+        public float m02, m12, m22;
+        public float m03, m13, m23;
 
         public static Matrix4x4 identity
         {
@@ -17,7 +17,6 @@ namespace UnityEngine
                 m.m00 = 1f;
                 m.m11 = 1f;
                 m.m22 = 1f;
-                m.m33 = 1f;
                 return m;
             }
         }
@@ -58,24 +57,6 @@ namespace UnityEngine
                 m00 * point.x + m01 * point.y + m02 * point.z + m03,
                 m10 * point.x + m11 * point.y + m12 * point.z + m13,
                 m20 * point.x + m21 * point.y + m22 * point.z + m23);
-        }
-
-        /// <summary>Transforms a point with full projection (divides by w).</summary>
-        public Vector3 MultiplyPoint(Vector3 point)
-        {
-            Vector3 v = MultiplyPoint3x4(point);
-            float w = m30 * point.x + m31 * point.y + m32 * point.z + m33;
-            w = 1f / w;
-            return new Vector3(v.x * w, v.y * w, v.z * w);
-        }
-
-        /// <summary>Transforms a direction (no translation).</summary>
-        public Vector3 MultiplyVector(Vector3 vector)
-        {
-            return new Vector3(
-                m00 * vector.x + m01 * vector.y + m02 * vector.z,
-                m10 * vector.x + m11 * vector.y + m12 * vector.z,
-                m20 * vector.x + m21 * vector.y + m22 * vector.z);
         }
     }
 }

@@ -43,54 +43,6 @@ namespace UnityEngine
 
         public static Quaternion Euler(Vector3 euler) => Euler(euler.x, euler.y, euler.z);
 
-        /// <summary>The Euler angles in degrees, each in 0..360, so that Euler(eulerAngles) gives this rotation.</summary>
-        public Vector3 eulerAngles
-        {
-            get
-            {
-                Quaternion q = normalized;
-                double qx = q.x, qy = q.y, qz = q.z, qw = q.w;
-                double m12 = 2.0 * (qy * qz - qw * qx);
-                double ex, ey, ez;
-                if (m12 < -0.999999 || m12 > 0.999999)
-                {
-                    // Looking straight up or down: Y and Z turn about the same axis; put it all in Y.
-                    ex = m12 < 0 ? Math.PI * 0.5 : -Math.PI * 0.5;
-                    double m00 = 1.0 - 2.0 * (qy * qy + qz * qz);
-                    double m20 = 2.0 * (qx * qz - qw * qy);
-                    ey = Math.Atan2(-m20, m00);
-                    ez = 0.0;
-                }
-                else
-                {
-                    ex = Math.Asin(-m12);
-                    double m02 = 2.0 * (qx * qz + qw * qy);
-                    double m22 = 1.0 - 2.0 * (qx * qx + qy * qy);
-                    double m10 = 2.0 * (qx * qy + qw * qz);
-                    double m11 = 1.0 - 2.0 * (qx * qx + qz * qz);
-                    ey = Math.Atan2(m02, m22);
-                    ez = Math.Atan2(m10, m11);
-                }
-                return new Vector3(WrapDegrees(ex), WrapDegrees(ey), WrapDegrees(ez));
-            }
-            set
-            {
-                this = Euler(value);
-            }
-        }
-
-        private static float WrapDegrees(double radians)
-        {
-            double d = radians * (180.0 / Math.PI);
-            d %= 360.0;
-            if (d < 0.0)
-            {
-                d += 360.0;
-            }
-            float f = (float)d;
-            return f >= 360f ? 0f : f;
-        }
-
         public static Quaternion LookRotation(Vector3 forward) => LookRotation(forward, Vector3.up);
 
         /// <summary>Rotation whose forward (Z) is along forward and whose up (Y) leans towards upwards.</summary>
@@ -230,20 +182,6 @@ namespace UnityEngine
             return q.normalized;
         }
 
-        /// <summary>Normalized linear interpolation along the shortest arc; t clamped to 0..1.</summary>
-        public static Quaternion Lerp(Quaternion a, Quaternion b, float t) => LerpUnclamped(a, b, Mathf.Clamp01(t));
-
-        public static Quaternion LerpUnclamped(Quaternion a, Quaternion b, float t)
-        {
-            if (Dot(a, b) < 0f)
-            {
-                b = new Quaternion(-b.x, -b.y, -b.z, -b.w);
-            }
-            float s = 1f - t;
-            Quaternion q = new Quaternion(s * a.x + t * b.x, s * a.y + t * b.y, s * a.z + t * b.z, s * a.w + t * b.w);
-            return q.normalized;
-        }
-
         public static Quaternion RotateTowards(Quaternion from, Quaternion to, float maxDegreesDelta)
         {
             float angle = Angle(from, to);
@@ -265,11 +203,6 @@ namespace UnityEngine
         }
 
         public Quaternion normalized => Normalize(this);
-
-        public void Normalize()
-        {
-            this = Normalize(this);
-        }
 
         /// <summary>Combined rotation: rhs first, then lhs.</summary>
         public static Quaternion operator *(Quaternion lhs, Quaternion rhs)
@@ -303,11 +236,6 @@ namespace UnityEngine
         }
 
         private static bool IsEqualUsingDot(float dot) => dot > 1f - kEpsilon;
-
-        /// <summary>Approximate equality, as Unity: the rotations are (nearly) the same.</summary>
-        public static bool operator ==(Quaternion lhs, Quaternion rhs) => IsEqualUsingDot(Dot(lhs, rhs));
-
-        public static bool operator !=(Quaternion lhs, Quaternion rhs) => !(lhs == rhs);
 
         public bool Equals(Quaternion other) => x == other.x && y == other.y && z == other.z && w == other.w;
 

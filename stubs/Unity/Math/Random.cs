@@ -1,6 +1,4 @@
 // Stand-in for UnityEngine.Random (Unity engine maths: random numbers).
-using System;
-
 namespace UnityEngine
 {
     /// <summary>
@@ -48,39 +46,6 @@ namespace UnityEngine
                 while (true)
                 {
                     Vector3 p = new Vector3(Range(-1f, 1f), Range(-1f, 1f), Range(-1f, 1f));
-                    if (p.sqrMagnitude <= 1f)
-                    {
-                        return p;
-                    }
-                }
-            }
-        }
-
-        /// <summary>A random point on the surface of a sphere of radius 1.</summary>
-        public static Vector3 onUnitSphere
-        {
-            get
-            {
-                while (true)
-                {
-                    Vector3 p = new Vector3(Range(-1f, 1f), Range(-1f, 1f), Range(-1f, 1f));
-                    float sq = p.sqrMagnitude;
-                    if (sq <= 1f && sq > 1E-6f)
-                    {
-                        return p / (float)Math.Sqrt(sq);
-                    }
-                }
-            }
-        }
-
-        /// <summary>A random point inside (or on) a circle of radius 1.</summary>
-        public static Vector2 insideUnitCircle
-        {
-            get
-            {
-                while (true)
-                {
-                    Vector2 p = new Vector2(Range(-1f, 1f), Range(-1f, 1f));
                     if (p.sqrMagnitude <= 1f)
                     {
                         return p;

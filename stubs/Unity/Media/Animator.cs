@@ -61,14 +61,9 @@ namespace UnityEngine
             triggerLog.Add(NameOf(id));
         }
 
-        public void ResetTrigger(string name) => ResetTrigger(StringToHash(name));
         public void ResetTrigger(int id) => _triggers.Remove(id);
 
-        /// <summary>Host and tests: whether the trigger is set and not reset.</summary>
-        public bool IsTriggerSet(string name) => _triggers.Contains(StringToHash(name));
-
         public void Play(string stateName) => Enter(stateName);
-        public void Play(int stateNameHash) => Enter(NameOf(stateNameHash));
 
         public void CrossFade(string stateName, float normalizedTransitionDuration) => Enter(stateName);
         public void CrossFadeInFixedTime(string stateName, float fixedTransitionDuration) => Enter(stateName);

@@ -1,6 +1,5 @@
 // Stand-in for UnityEngine's audio (AudioSource, AudioClip, AudioSettings): keeps what is set and sounds nothing.
 using System;
-using System.Collections.Generic;
 
 namespace UnityEngine
 {
@@ -14,9 +13,6 @@ namespace UnityEngine
 
         /// <summary>Seconds.</summary>
         public float length => _length;
-
-        public static AudioClip Create(string name, int lengthSamples, int channels, int frequency, bool stream)
-            => new AudioClip(name, frequency > 0 ? (float)lengthSamples / frequency : 0f);
     }
 
     public static class AudioSettings
@@ -26,8 +22,8 @@ namespace UnityEngine
     }
 
     /// <summary>
-    /// isPlaying is true from Play (or PlayDelayed/PlayScheduled) until Stop or Pause, while the
-    /// source is active and enabled; clips do not run out. One-shots are recorded and do not
+    /// isPlaying is true from Play (or PlayDelayed/PlayScheduled) until Stop, while the
+    /// source is active and enabled; clips do not run out. One-shots do not
     /// change isPlaying, as in Unity.
     /// </summary>
     public class AudioSource : Behaviour
@@ -35,16 +31,8 @@ namespace UnityEngine
         public AudioClip clip;
         public float volume = 1f;
         public float pitch = 1f;
-        public bool loop;
 
         [NonSerialized] private bool _playing;
-        /// <summary>How many times Play, PlayDelayed or PlayScheduled started the source.</summary>
-        [NonSerialized] public int playCount;
-        /// <summary>The delay of the last PlayDelayed (seconds) or the dspTime of the last PlayScheduled; 0 for Play.</summary>
-        [NonSerialized] public double scheduledAt;
-        /// <summary>The last clip passed to PlayOneShot, and all of them in order.</summary>
-        [NonSerialized] public AudioClip lastOneShot;
-        [NonSerialized] public readonly List<AudioClip> oneShots = new List<AudioClip>();
 
         public bool isPlaying => _playing && isActiveAndEnabled;
 
@@ -56,19 +44,13 @@ namespace UnityEngine
         {
             if (!isActiveAndEnabled) return; // Unity: "Can not play a disabled audio source".
             _playing = true;
-            playCount++;
-            scheduledAt = at;
         }
 
         public void Stop() => _playing = false;
-        public void Pause() => _playing = false;
 
         public void PlayOneShot(AudioClip clip) => PlayOneShot(clip, 1f);
         public void PlayOneShot(AudioClip clip, float volumeScale)
         {
-            if (clip == null || !isActiveAndEnabled) return;
-            lastOneShot = clip;
-            oneShots.Add(clip);
         }
     }
 }

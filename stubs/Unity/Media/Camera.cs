@@ -20,9 +20,7 @@ namespace Cinemachine
     public class CinemachineVirtualCamera : MonoBehaviour
     {
         public Transform Follow { get => m_Follow; set => m_Follow = value; }
-        public Transform LookAt { get => m_LookAt; set => m_LookAt = value; }
 
         [SerializeField] private Transform m_Follow;
-        [SerializeField] private Transform m_LookAt;
     }
 }

@@ -13,9 +13,6 @@ namespace UnityEngine
 
         public bool isTrigger { get => m_IsTrigger; set => m_IsTrigger = value; }
 
-        /// <summary>The world-space axis-aligned box around the collider.</summary>
-        public Bounds bounds => WorldBounds();
-
         internal virtual Bounds WorldBounds() => new Bounds(transform.position, Vector3.zero);
 
         /// <summary>A sphere collider's world sphere; other shapes are tested by their box.</summary>
@@ -72,7 +69,6 @@ namespace UnityEngine
         private Vector3 m_Center = Vector3.zero;
         private float m_Radius = 0.5f;
 
-        public Vector3 center { get => m_Center; set => m_Center = value; }
         public float radius { get => m_Radius; set => m_Radius = value; }
 
         internal override bool WorldSphere(out Vector3 worldCenter, out float worldRadius)
@@ -101,8 +97,6 @@ namespace UnityEngine
         public Vector3 center { get => m_Center; set => m_Center = value; }
         public float radius { get => m_Radius; set => m_Radius = value; }
         public float height { get => m_Height; set => m_Height = value; }
-        /// <summary>The axis of the capsule's height: 0 X, 1 Y, 2 Z.</summary>
-        public int direction { get => m_Direction; set => m_Direction = value; }
 
         internal override Bounds WorldBounds()
         {

@@ -7,8 +7,6 @@ namespace UnityEngine
     {
         private Vector2 m_Offset = Vector2.zero;
 
-        public Vector2 offset { get => m_Offset; set => m_Offset = value; }
-
         /// <summary>True when the point lies in the collider; false while it is disabled or its object inactive.</summary>
         public bool OverlapPoint(Vector2 point) => enabled && !destroyed && go.Live && Contains(point);
 

@@ -30,9 +30,6 @@ namespace UnityEngine
 
         public Collider collider => m_Collider;
 
-        /// <summary>The hit collider's Rigidbody, null when it has none.</summary>
-        public Rigidbody rigidbody => m_Collider != null ? m_Collider.attachedRigidbody : null;
-
         /// <summary>The transform of the hit Rigidbody, else of the hit collider (as Unity reports it).</summary>
         public Transform transform
         {

@@ -13,8 +13,6 @@ namespace UnityEngine
             { 0, "Default" }, { 1, "TransparentFX" }, { 2, "Ignore Raycast" }, { 4, "Water" }, { 5, "UI" },
         };
 
-        public int value { get => m_Mask; set => m_Mask = value; }
-
         public static implicit operator int(LayerMask mask) => mask.m_Mask;
         public static implicit operator LayerMask(int intVal) => new LayerMask { m_Mask = intVal };
 
@@ -34,9 +32,6 @@ namespace UnityEngine
                 if (pair.Value == layerName) return pair.Key;
             return -1;
         }
-
-        /// <summary>The layer's name, "" when it has none.</summary>
-        public static string LayerToName(int layer) => s_names.TryGetValue(layer, out string name) ? name : "";
 
         /// <summary>The mask of the named layers; unknown names add nothing.</summary>
         public static int GetMask(params string[] layerNames)

@@ -17,28 +17,12 @@ namespace UnityEngine
 
         // Raycast
 
-        public static bool Raycast(Vector3 origin, Vector3 direction, float maxDistance = float.PositiveInfinity, int layerMask = DefaultRaycastLayers)
-            => Raycast(origin, direction, out RaycastHit _, maxDistance, layerMask);
-
         public static bool Raycast(Vector3 origin, Vector3 direction, out RaycastHit hitInfo, float maxDistance = float.PositiveInfinity, int layerMask = DefaultRaycastLayers)
             => Nearest(Cast(origin, direction, 0f, maxDistance, layerMask), out hitInfo);
-
-        public static bool Raycast(Ray ray, float maxDistance = float.PositiveInfinity, int layerMask = DefaultRaycastLayers)
-            => Raycast(ray.origin, ray.direction, out RaycastHit _, maxDistance, layerMask);
-
-        public static bool Raycast(Ray ray, out RaycastHit hitInfo, float maxDistance = float.PositiveInfinity, int layerMask = DefaultRaycastLayers)
-            => Raycast(ray.origin, ray.direction, out hitInfo, maxDistance, layerMask);
 
         /// <summary>Every collider along the ray, nearest first.</summary>
         public static RaycastHit[] RaycastAll(Vector3 origin, Vector3 direction, float maxDistance = float.PositiveInfinity, int layerMask = DefaultRaycastLayers)
             => Cast(origin, direction, 0f, maxDistance, layerMask).ToArray();
-
-        public static RaycastHit[] RaycastAll(Ray ray, float maxDistance = float.PositiveInfinity, int layerMask = DefaultRaycastLayers)
-            => RaycastAll(ray.origin, ray.direction, maxDistance, layerMask);
-
-        /// <summary>The first collider on the segment from start to end.</summary>
-        public static bool Linecast(Vector3 start, Vector3 end, int layerMask = DefaultRaycastLayers)
-            => Linecast(start, end, out RaycastHit _, layerMask);
 
         public static bool Linecast(Vector3 start, Vector3 end, out RaycastHit hitInfo, int layerMask = DefaultRaycastLayers)
         {
@@ -62,9 +46,6 @@ namespace UnityEngine
                 if (PhysicsWorld.TouchesSphere(c, position, radius)) found.Add(c);
             return found.ToArray();
         }
-
-        /// <summary>True when any collider touches the box (turned by orientation; tested as the box around it).</summary>
-        public static bool CheckBox(Vector3 center, Vector3 halfExtents) => CheckBox(center, halfExtents, Quaternion.identity, DefaultRaycastLayers);
 
         public static bool CheckBox(Vector3 center, Vector3 halfExtents, Quaternion orientation, int layerMask = DefaultRaycastLayers)
         {

@@ -31,7 +31,7 @@ namespace UnityEngine.EventSystems
 
     public class PointerEventData : BaseEventData
     {
-        public enum InputButton { Left = 0, Right = 1, Middle = 2 }
+        public enum InputButton { Left = 0 }
 
         public PointerEventData(EventSystem eventSystem) : base(eventSystem) { }
 
@@ -62,9 +62,6 @@ namespace UnityEngine.EventSystems
         {
             Engine.Resetting += () => s_hovered = null;
         }
-
-        /// <summary>The object the pointer is over after the last Hover or Drag; null if none.</summary>
-        public static GameObject hovered => s_hovered;
 
         /// <summary>
         /// A left-button drag of <paramref name="from"/> released over <paramref name="to"/>:
@@ -120,21 +117,6 @@ namespace UnityEngine.EventSystems
             ev.pointerEnter = target;
             for (Transform t = target != null ? target.transform : null; t != null && t.gameObject != common; t = t.parent)
                 Execute<IPointerEnterHandler>(t.gameObject, h => h.OnPointerEnter(ev));
-        }
-
-        /// <summary>Left button down on <paramref name="target"/>: OnPointerDown on the first handler up from it.</summary>
-        public static void Down(GameObject target)
-        {
-            if (target == null) throw new ArgumentNullException(nameof(target));
-            Press(target);
-        }
-
-        /// <summary>Left button down and up on <paramref name="target"/>: OnPointerDown, OnPointerUp, then
-        /// OnPointerClick on the first click handler up from it (a Button's onClick).</summary>
-        public static void Click(GameObject target)
-        {
-            if (target == null) throw new ArgumentNullException(nameof(target));
-            Release(Press(target), target);
         }
 
         private static PointerEventData Press(GameObject target)
