@@ -62,7 +62,7 @@ namespace Game.Tests
         protected const string Swing = "event PlayerModel ActivateWeaponHitbox\nwait 0.05\nevent PlayerModel DeactivateWeaponHitbox";
 
         /// <summary>One swing of a melee enemy's claws, as its attack animation's events turn them on and off.</summary>
-        protected const string Claws = "event MeleeEnemy(Clone) StartAnimationEvent\nwait 0.05\nevent MeleeEnemy(Clone) EndAnimationEvent";
+        protected const string Claws = "event MeleeEnemy(Clone)/Model StartAnimationEvent\nwait 0.05\nevent MeleeEnemy(Clone)/Model EndAnimationEvent";
 
         protected static new string Play(params string[] lines) => WorldTest.Play(lines.SelectMany(l => l.Split('\n')).ToArray());
 
@@ -101,7 +101,9 @@ namespace Game.Tests
         {
             Enter("Range", "None", "Fire");
             EnemyBase enemy = Spawn(new Vector3(0f, 0f, 6f), Enemies.Melee())[0];
-            Play("press Combat", "event PlayerModel ActivateRangeBasicAttack_1", "wait 0.5");
+            Play("press Combat", "event PlayerModel ActivateRangeBasicAttack_1", "wait 0.1");
+            Assert.InRange(Host.Find("Projectile1(Clone)").transform.position.z, 2.5f, 3.5f);
+            Play("wait 0.4");
             Assert.Equal(22f, enemy.GetCurrentHealth());
             Play("event PlayerModel ActivateRangeBasicAttack_2");
             Assert.Equal(3, Projectiles("Projectile1(Clone)").Count(p => p.activeSelf));

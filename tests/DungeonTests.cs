@@ -82,7 +82,7 @@ namespace Game.Tests
             Start("MainLevel");
             Play("wait 1", "press Move 1 0", "wait 1", "release Move", "wait 0.2");
             Vector3 walked = Player.position;
-            Assert.InRange(walked.magnitude, 4f, 7f);
+            Assert.InRange(walked.magnitude, 5.9f, 6.3f);
             Assert.True(Vector3.Angle(new Vector3(1f, 0f, -1f), walked) < 1f);
 
             Play("press Dash", "release Dash", "wait 0.5");

@@ -28,12 +28,12 @@ namespace Game.Tests
             Play("wait 0.5");
             Assert.Equal(spawned, enemy.transform.position);
             Assert.Empty(Triggers(enemy));
-            Play("wait 6");
+            Play("wait 5");
             Assert.InRange(Vector3.Distance(enemy.transform.position, Player.position), 1f, 2f);
             Assert.Equal(new[] { "Move", "Attack" }, Triggers(enemy));
 
             Face(enemy);
-            Play(Swing, "event MeleeEnemy(Clone) EndAnimationEvent", "wait 1");
+            Play(Swing, "event MeleeEnemy(Clone)/Model EndAnimationEvent", "wait 1");
             Assert.Equal(new[] { "React", "Attack" }, Triggers(enemy).SkipWhile(t => t != "React"));
             Assert.DoesNotContain(room.Doors, d => d.DoorType == DoorType.Exit && d.IsDoorUnlocked);
             Play(Swing, "wait 0.1", Swing, "wait 0.1");
@@ -54,7 +54,7 @@ namespace Game.Tests
             Assert.InRange(Vector3.Distance(near.transform.position, Player.position), 10f, 10.5f);
             Assert.InRange(Vector3.Distance(far.transform.position, Player.position), 14.5f, 15f);
             Assert.Equal(new[] { "Move", "Attack", "Attack", "Attack", "Move" }, Triggers(near));
-            Play("press Combat", "event PlayerModel ActivateRangeBasicAttack_1", "wait 0.3");
+            Play("press Combat", "event PlayerModel ActivateRangeBasicAttack_1", "wait 0.6");
             Assert.Equal(70f, Stats.CurrentHealth);
             Assert.Equal((12f, "React"), (near.GetCurrentHealth(), Triggers(near).Last()));
             Play("wait 0.5");
@@ -64,7 +64,7 @@ namespace Game.Tests
             EnemyBase charger = Spawn(new Vector3(0f, 0f, 4.5f), Enemies.Charger())[0];
             Play("wait 2.6");
             Assert.Equal((4.5f, "Attack"), (charger.transform.position.z, Triggers(charger).Last()));
-            const string charge = "event ChargerEnemy(Clone) StartAnimationEvent\nwait 0.4\nevent ChargerEnemy(Clone) EndAnimationEvent\nwait 0.6";
+            const string charge = "event ChargerEnemy(Clone)/Model StartAnimationEvent\nwait 0.4\nevent ChargerEnemy(Clone)/Model EndAnimationEvent\nwait 0.6";
             Play(charge);
             Assert.InRange(charger.transform.position.z, 2.5f, 3.5f);
             Play(charge);
@@ -75,7 +75,7 @@ namespace Game.Tests
             Assert.True(charger.transform.position.z > z + 0.5f);
             Play(Swing, "wait 0.1");
             Assert.Equal("Death", Triggers(charger).Last());
-            Play("event ChargerEnemy(Clone) EndAnimationEvent");
+            Play("event ChargerEnemy(Clone)/Model EndAnimationEvent");
             Assert.True(Host.Find("DespawnVFX").activeInHierarchy);
             Play("wait 0.6");
             Assert.True(charger == null);
@@ -114,7 +114,7 @@ namespace Game.Tests
             Vector3 post = hand.position, headStart = head.position;
             Play("wait 2.5");
             Assert.Equal(new[] { "Spawn", "Detach", "Attach" }, Triggers(hand));
-            Play("event LeftHand EndAnimationEvent", "wait 1");
+            Play("event LeftHand/Model EndAnimationEvent", "wait 1");
             Assert.True(Vector3.Distance(hand.position, post) > 1f);
             Play("wait 3");
             Assert.Equal((true, "Attach"), (Vector3.Distance(hand.position, post) < 1f, Triggers(hand).Last()));
@@ -155,7 +155,7 @@ namespace Game.Tests
             Assert.True(Vector3.Distance(Player.position + offset, camera.position) < 0.05f);
 
             Spawn(new Vector3(0f, 0f, -6f), Enemies.Melee());
-            Play("event PlayerModel PlayFootStepSound", "event MeleeEnemy(Clone) PlayAttackSound");
+            Play("event PlayerModel PlayFootStepSound", "event MeleeEnemy(Clone)/Model PlayAttackSound");
             Assert.Contains("clip=grassFS1 playing=True", Host.Show("PlayerModel"));
             Assert.Contains("clip=MeleeEnemyAttack playing=True", Host.Show("MeleeEnemy(Clone)"));
             Play("press CheatCodeTPBoss", "wait 0.6");

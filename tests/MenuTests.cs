@@ -18,7 +18,7 @@ namespace Game.Tests
         public void StartOnAFreshSaveAsksAboutTheTutorialAndLoadsTheChosenScene(string answer, string scene, bool tutorial)
         {
             Start("Menu");
-            Play("wait 0.1");
+            Assert.Equal("YesTutorialButton is not shown", Play("button YesTutorialButton"));
             Assert.False(Find<Canvas>("TutorialConfirmation").enabled);
 
             Play("button StartButton");
@@ -35,7 +35,6 @@ namespace Game.Tests
         public void StartOnALaterDayLoadsHomeAtOnce()
         {
             Start("Menu");
-            Play("wait 0.1");
             TimeManager.Instance.DayCounter = 2;
 
             Play("button StartButton", "wait 0.1");
@@ -57,6 +56,7 @@ namespace Game.Tests
             MoneyManager.Instance.Money = 5;
             TimeManager.Instance.DayCounter = 3;
             VALLATRO.DataPersistence.DataPersistence.SaveGame();
+            Assert.Equal("YesResetButton is not shown", Play("button YesResetButton"));
             Play("button ResetButton");
             Assert.True(Find<Canvas>("ResetConfirmation").enabled);
             Assert.False(Find<Button>("CreditsButton").interactable);

@@ -128,7 +128,10 @@ namespace Example
             return enemy;
         }
 
-        /// <summary>The body every enemy and boss part shares; the state assets are copied per enemy by its state machine.</summary>
+        /// <summary>
+        /// The body every enemy and boss part shares; the state assets are copied per enemy by its state machine. Its
+        /// Model holds the Animator with the scripts its events call: the VFX and sound events, and the relay to the state machine.
+        /// </summary>
         public static EnemyStateMachine Body(string name, StatsEnemy stats, EnemySpawnSOBase spawn, EnemyMoveSOBase move,
             EnemyAttackSOBase attack, EnemyReactSOBase react, EnemyDeathSOBase death)
         {
@@ -144,7 +147,7 @@ namespace Example
             Set(sound, "_attackSound", new AudioClip(name + "Attack", 0.5f));
             Set(sound, "_deathSound", new AudioClip(name + "Death", 0.5f));
             Set(sound, "_hitSound", new AudioClip(name + "Hit", 0.3f));
-            var vfx = go.AddComponent<EnemyVFXController>();
+            var vfx = animator.gameObject.AddComponent<EnemyVFXController>();
             Set(vfx, "aliveVFX", Make("AliveVFX", go.transform));
             Set(vfx, "impactVFX", Make("ImpactVFX", go.transform));
             Set(vfx, "despawnVFX", Make("DespawnVFX", go.transform));
@@ -161,6 +164,7 @@ namespace Example
             Set(machine, "enemyReactSoBase", react);
             Set(machine, "enemyDeathSoBase", death);
             go.AddComponent<EnemyElementHandler>();
+            Set(animator.gameObject.AddComponent<MiniBossAnimationevent>(), "enemyStateMachine", machine);
             return machine;
         }
 

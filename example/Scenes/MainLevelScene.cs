@@ -65,8 +65,9 @@ namespace Example
             GameObject canvas = Make("DungeonCanvas", null, typeof(Canvas));
             var canvasManager = Set(canvas.AddComponent<CanvasManager>(), "pauseMenu", PauseMenu(canvas.transform, null));
 
-            // The level's exit in the start room's south-west corner, with its popup.
-            GameObject exit = Make("LevelExit", null, typeof(BoxCollider));
+            // The level's exit in the start room's south-west corner, with its popup. Its body is not kinematic, so the
+            // kinematic player's touch brings OnCollisionEnter.
+            GameObject exit = Make("LevelExit", null, typeof(BoxCollider), typeof(Rigidbody));
             exit.transform.position = new Vector3(-10f, 0f, -10f);
             exit.GetComponent<BoxCollider>().size = new Vector3(2f, 2f, 2f);
             GameObject popup = Make("ExitPopup", canvas.transform, typeof(Image));

@@ -76,13 +76,12 @@ namespace Example
             Set(boss, "headNavMesh", head.GetComponent<NavMeshAgent>());
         }
 
-        /// <summary>A boss part: the shared enemy body that the boss starts (EnemySpawn waits), whose model relays its animation events.</summary>
+        /// <summary>A boss part: the shared enemy body that the boss starts (EnemySpawn waits).</summary>
         private static EnemyStateMachine Part(string name, GameObject arena, StatsEnemy stats, Vector3 position, EnemyMoveSOBase move, EnemyAttackSOBase attack)
         {
             EnemyStateMachine part = Body(name, stats, State<EnemySpawn>(), move, attack, State<EnemyReact>(), State<EnemyDeathWithoutAnimation>());
             part.transform.SetParent(arena.transform, false);
             part.transform.localPosition = position;
-            Set(Model(part).gameObject.AddComponent<MiniBossAnimationevent>(), "enemyStateMachine", part);
             return part;
         }
 

@@ -112,7 +112,9 @@ namespace UnityEngine
                     if (nowActive) Awaken(c);
                     else if (c.awoken && (!(c is Behaviour b) || b.enabled)) Messages.Send(c, "OnDisable");
                 }
-                if (!nowActive) Coroutines.StopAll(g);
+                if (nowActive) continue;
+                Coroutines.StopAll(g);
+                foreach (Rigidbody body in g.GetComponents<Rigidbody>()) body.ClearPending();
             }
         }
 
@@ -180,8 +182,11 @@ namespace UnityEngine
             c.destroyed = true;
         }
 
-        /// <summary>Runs one frame of the given length in seconds, in Unity's order.</summary>
-        public static void Frame(float seconds)
+        /// <summary>
+        /// Runs one frame of the given length in seconds, in Unity's order; <paramref name="eventSystem"/> (host
+        /// hook) plays the frame's pointer input as the EventSystem's Update does, after the due Start calls.
+        /// </summary>
+        public static void Frame(float seconds, Action eventSystem = null)
         {
             Time.BeginFrame(seconds);
 
@@ -192,14 +197,18 @@ namespace UnityEngine
                 Messages.Send(mb, "Start");
             }
 
-            s_fixedAccumulator += Time.deltaTime;
+            float frameDelta = Time.deltaTime;
+            s_fixedAccumulator += frameDelta;
+            Time.deltaTime = Time.fixedDeltaTime; // inside FixedUpdate deltaTime is the fixed step
             while (s_fixedAccumulator >= Time.fixedDeltaTime && Time.fixedDeltaTime > 0f)
             {
                 s_fixedAccumulator -= Time.fixedDeltaTime;
                 SendAll("FixedUpdate");
                 FixedStepped?.Invoke(Time.fixedDeltaTime);
             }
+            Time.deltaTime = frameDelta;
 
+            eventSystem?.Invoke();
             SendAll("Update");
             Updated?.Invoke(Time.deltaTime);
             Coroutines.Tick();

@@ -10,7 +10,7 @@ namespace UnityEngine
     /// 1. each Rigidbody on an active object takes its pending MovePosition, forces and velocity (Rigidbody.Step);
     /// 2. each pair of colliders in the world (enabled, object active in the scene) whose shapes overlap now and did not
     ///    at the previous step "enters": a pair with a trigger sends OnTriggerEnter(other collider), a pair of two solid
-    ///    colliders of which one has a Rigidbody sends OnCollisionEnter(Collision). The message goes to every component on
+    ///    colliders of which one has a non-kinematic Rigidbody sends OnCollisionEnter(Collision). The message goes to every component on
     ///    the collider's object and on its Rigidbody's object (when that is another object), on both sides.
     /// Colliders of one object, or of one Rigidbody, never meet each other. A pair is forgotten as soon as one of its
     /// colliders leaves the world at a step or at the end of a frame, so disabling then enabling a trigger, or deactivating
@@ -74,6 +74,8 @@ namespace UnityEngine
             s.isSphere = c.WorldSphere(out s.center, out s.radius);
             return s;
         }
+
+        private static bool Moves(in Shape s) => !(s.body is null) && !s.body.isKinematic;
 
         private static bool Overlap(in Shape a, in Shape b)
         {
@@ -186,9 +188,10 @@ namespace UnityEngine
                 {
                     ref Shape a = ref shapes[i];
                     ref Shape b = ref shapes[j];
-                    // Only a trigger or a collider with a Rigidbody can begin a contact; two plain static solids never do.
+                    // Only a trigger or a collider with a moving (non-kinematic) Rigidbody can begin a contact; static
+                    // and kinematic solids never collide with each other.
                     bool trigger = a.isTrigger || b.isTrigger;
-                    if (!trigger && a.body is null && b.body is null) continue;
+                    if (!trigger && !Moves(a) && !Moves(b)) continue;
                     if (ReferenceEquals(a.owner, b.owner)) continue;
                     if (!(a.body is null) && ReferenceEquals(a.body, b.body)) continue;
                     if (!a.box.Intersects(b.box) || !Overlap(a, b)) continue;

@@ -38,10 +38,10 @@ namespace UnityEngine
         /// <summary>Linear damping: each step the velocity is multiplied by max(0, 1 − drag × step).</summary>
         public float drag { get => m_Drag; set => m_Drag = value < 0f ? 0f : value; }
 
-        /// <summary>The force takes effect at the next physics step; a kinematic body ignores it.</summary>
+        /// <summary>The force takes effect at the next physics step; a kinematic body, or one whose object is inactive, ignores it.</summary>
         public void AddForce(Vector3 force, ForceMode mode = ForceMode.Force)
         {
-            if (m_IsKinematic) return;
+            if (m_IsKinematic || !gameObject.activeInHierarchy) return;
             switch (mode)
             {
                 case ForceMode.Force: m_Acceleration += force / m_Mass; break;
@@ -57,6 +57,9 @@ namespace UnityEngine
             m_HasMove = true;
             m_MoveTarget = position;
         }
+
+        /// <summary>The object went inactive: it leaves the simulation with no force pending.</summary>
+        internal void ClearPending() => m_Acceleration = m_VelocityChange = Vector3.zero;
 
         /// <summary>One fixed step: the pending move, then (if not kinematic) forces, drag and velocity.</summary>
         internal void Step(float dt)

@@ -97,6 +97,9 @@ namespace UnityEngine.EventSystems
             Release(ev, to);
         }
 
+        /// <summary>A left click on <paramref name="target"/>: pointer down, up and click, as the drag's press and release.</summary>
+        public static void Click(GameObject target) => Release(Press(target), target);
+
         /// <summary>The pointer enters <paramref name="target"/> (null: leaves everything): OnPointerExit
         /// on the objects left and OnPointerEnter on the target and each parent it newly enters.</summary>
         public static void Hover(GameObject target)

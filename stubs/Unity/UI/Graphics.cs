@@ -51,17 +51,12 @@ namespace UnityEngine.UI
 
         public ButtonClickedEvent onClick { get => m_OnClick; set => m_OnClick = value; }
 
-        /// <summary>Host hook: a click on the button. onClick runs when the button is active, enabled and interactable.</summary>
-        public void Press()
-        {
-            if (!isActiveAndEnabled || !IsInteractable()) return;
-            m_OnClick.Invoke();
-        }
-
+        /// <summary>A left click: onClick runs when the button is active, enabled and interactable.</summary>
         public virtual void OnPointerClick(PointerEventData eventData)
         {
             if (eventData != null && eventData.button != PointerEventData.InputButton.Left) return;
-            Press();
+            if (!isActiveAndEnabled || !IsInteractable()) return;
+            m_OnClick.Invoke();
         }
     }
 }
