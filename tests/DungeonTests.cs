@@ -80,13 +80,20 @@ namespace Game.Tests
         public void MoveWalksIsometricallyAndDashHasACooldown()
         {
             Start("MainLevel");
+            // West of the start point: a dash passes through the Dashable obstacle (x -3 to -2), then stops at the wall.
+            Play("wait 1", "press Move -0.7071 -0.7071", "release Move", "press Dash", "release Dash", "wait 0.5");
+            Assert.InRange(Player.position.x, -4.5f, -3.5f);
+            Play("wait 1", "press Move -0.7071 -0.7071", "wait 1.3", "release Move", "wait 0.2", "press Dash", "release Dash", "wait 0.5");
+            Assert.Equal(-15.5f, Player.position.x, 2);
+
+            Vector3 from = Player.position;
             Play("wait 1", "press Move 1 0", "wait 1", "release Move", "wait 0.2");
-            Vector3 walked = Player.position;
+            Vector3 walked = Player.position - from;
             Assert.InRange(walked.magnitude, 5.9f, 6.3f);
             Assert.True(Vector3.Angle(new Vector3(1f, 0f, -1f), walked) < 1f);
 
             Play("press Dash", "release Dash", "wait 0.5");
-            Assert.InRange(Vector3.Distance(walked, Player.position), 4f, 5f);
+            Assert.InRange(Vector3.Distance(from + walked, Player.position), 4f, 5f);
             Vector3 dashed = Player.position;
             Play("press Dash", "release Dash", "wait 0.5");
             Assert.Equal(dashed, Player.position);

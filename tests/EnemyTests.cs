@@ -89,7 +89,9 @@ namespace Game.Tests
             pool.SpawnFromPool("Glow", new Vector3(0f, 1f, 6f), Quaternion.LookRotation(Vector3.back));
             GameObject glow = Host.Find("GlowShot(Clone)");
             pool.SpawnFromPool("Split", new Vector3(0f, 1f, 2f), Quaternion.identity);
+            pool.SpawnFromPool("Basic", new Vector3(0f, 1f, 12f), Quaternion.identity);
             Play("wait 0.5");
+            Assert.Equal(0, Active("Shot(Clone)"));
             Assert.Equal(95f, Stats.CurrentHealth);
             Assert.Equal((false, true), (glow.transform.GetChild(0).gameObject.activeSelf, glow.transform.GetChild(1).gameObject.activeSelf));
             Play("wait 0.6");

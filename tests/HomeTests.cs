@@ -277,9 +277,13 @@ namespace Game.Tests
             Assert.Equal(quantity + 1, potion.ItemQuantity);
             Assert.Null(InventoryHotbar.Instance.PotionDataSlots[0]);
 
-            // The dungeon's own player and HUD come back on the next run.
+            // The dungeon's own player and HUD come back on the next run; its pause menu's Home hands the belt back too.
+            InventoryHotbar.Instance.SetHotbarSlot(potion, 0);
             Play("click 1200 500", "button GoButton", "wait 1");
             Assert.Equal("100/100", Text("HealthValue"));
+            Play("key Escape", "button HomeButton", "wait 0.1");
+            Assert.Equal(("HomeSegment", quantity + 2), (SceneManager.GetActiveScene().name, potion.ItemQuantity));
+            Assert.Null(InventoryHotbar.Instance.PotionDataSlots[0]);
         }
     }
 }

@@ -20,7 +20,12 @@ namespace Game.Tests
             Play("button DialogueButton", "wait 0.2");
             Assert.Equal(1f, Time.timeScale);
 
-            Play("press Move -0.7071 0.7071", "wait 1", "release Move", "wait 3");
+            Play("press Move -0.7071 0.7071", "wait 0.5");
+            Assert.Contains("Fresh tracks", Find<TextMeshProUGUI>("DialogueText").text);
+            Assert.Equal(0f, Time.timeScale);
+            Play("button DialogueButton", "wait 1", "release Move", "wait 3");
+            Assert.Equal(1f, Time.timeScale);
+            Assert.False(Host.Find("DialogueTrigger").activeSelf);
             EnemyBase[] enemies = Object.FindObjectsOfType<EnemyBase>();
             Assert.Equal(2, enemies.Length);
             Assert.Null(Host.Find("DialogueText"));

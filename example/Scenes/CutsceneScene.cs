@@ -9,8 +9,8 @@ using static Example.Host;
 namespace Example
 {
     /// <summary>
-    /// The scene "CutsceneScene": the tutorial room with its opening and closing dialogues, a spawn
-    /// trigger in front of the player and a spawner with a pack of melee enemies.
+    /// The scene "CutsceneScene": the tutorial room with its opening and closing dialogues, a dialogue
+    /// trigger and then a spawn trigger in front of the player, and a spawner with a pack of melee enemies.
     /// </summary>
     public static class CutsceneScene
     {
@@ -36,6 +36,11 @@ namespace Example
             GameObject spawner = Make("EnemySpawner", room.transform, typeof(EnemySpawner));
             spawner.transform.position = new Vector3(0f, 0f, 10f);
             Set(spawner.GetComponent<EnemySpawner>(), "_spawnRadius", 3f);
+            GameObject talk = Make("DialogueTrigger", room.transform, typeof(BoxCollider), typeof(DialogueTrigger));
+            talk.transform.position = new Vector3(0f, 0f, 2f);
+            talk.GetComponent<BoxCollider>().isTrigger = true;
+            talk.GetComponent<BoxCollider>().size = new Vector3(10f, 2f, 1f);
+            Set(talk.GetComponent<DialogueTrigger>(), "_firstLine", GameData.Line("Mentor", "Fresh tracks. Keep your weapon ready."));
             GameObject trigger = Make("EnemySpawnTrigger", room.transform, typeof(BoxCollider), typeof(EnemySpawnTrigger));
             trigger.transform.position = new Vector3(0f, 0f, 4f);
             trigger.GetComponent<BoxCollider>().isTrigger = true;

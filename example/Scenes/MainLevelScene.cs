@@ -1,6 +1,7 @@
 using Cinemachine;
 using Unity.AI.Navigation;
 using UnityEngine;
+using UnityEngine.Events;
 using UnityEngine.UI;
 using VALLATRO;
 using VALLATRO.Dungeon;
@@ -63,7 +64,8 @@ namespace Example
             Set(dungeonManager, "_cameraFade", cameraFade);
 
             GameObject canvas = Make("DungeonCanvas", null, typeof(Canvas));
-            var canvasManager = Set(canvas.AddComponent<CanvasManager>(), "pauseMenu", PauseMenu(canvas.transform, null));
+            var canvasManager = canvas.AddComponent<CanvasManager>();
+            Set(canvasManager, "pauseMenu", PauseMenu(canvas.transform, null, canvasManager.ReturnToHomeSegment));
 
             // The level's exit in the start room's south-west corner, with its popup. Its body is not kinematic, so the
             // kinematic player's touch brings OnCollisionEnter.
@@ -77,13 +79,13 @@ namespace Example
             Make("StayButton", popup.transform, typeof(Image), typeof(Button)).GetComponent<Button>().onClick.AddListener(levelManager.CloseUI);
         }
 
-        /// <summary>The pause menu with its Resume, Home and Exit buttons wired to PauseMenu.</summary>
-        public static GameObject PauseMenu(Transform parent, HomeSegmentManager home)
+        /// <summary>The pause menu with its Resume, Home and Exit buttons wired to PauseMenu; Home goes to <paramref name="goHome"/> where given.</summary>
+        public static GameObject PauseMenu(Transform parent, HomeSegmentManager home, UnityAction goHome = null)
         {
             GameObject menu = Make("PauseMenu", parent, typeof(Image));
             var pause = Set(menu.AddComponent<PauseMenu>(), "homeSegmentManager", home);
             Make("ResumeButton", menu.transform, typeof(Image), typeof(Button)).GetComponent<Button>().onClick.AddListener(pause.OnResumeButton);
-            Make("HomeButton", menu.transform, typeof(Image), typeof(Button)).GetComponent<Button>().onClick.AddListener(pause.OnHomeSegmentButton);
+            Make("HomeButton", menu.transform, typeof(Image), typeof(Button)).GetComponent<Button>().onClick.AddListener(goHome ?? pause.OnHomeSegmentButton);
             Make("ExitButton", menu.transform, typeof(Image), typeof(Button)).GetComponent<Button>().onClick.AddListener(pause.OnExitButton);
             return menu;
         }

@@ -11,7 +11,10 @@ namespace Example
     /// <summary>
     /// The dungeon's room prefabs: for each biome a room for every set of two to four door sides, a
     /// start room with exits north and east and an end room with entrances west and south. Doors are
-    /// direct children; north and east doors are exits, south and west entrances.
+    /// direct children; north and east doors are exits, south and west entrances. Each room has walls
+    /// on layer "Walls" along its four sides, outside its doors' triggers, reaching far below the floor so
+    /// that shots aimed down at the player's feet end on them too; the start room has two
+    /// obstacles on layer "Obstacles": a Dashable one west of the start point and a plain one east of it.
     /// </summary>
     public static class Rooms
     {
@@ -61,6 +64,14 @@ namespace Example
             Set(room, "_roomShape", shape);
             Set(room, "_spawners", new EnemySpawner[0]);
             foreach (Vector2Int side in sides) room.Doors.Add(Door(room, side));
+            foreach (Vector2Int side in Sides)
+                Block("Wall" + Letter(side), room, "Walls", new Vector3(side.x, 0f, side.y) * (Size / 2f + 1f),
+                    side.x != 0 ? new Vector3(1f, 40f, Size + 4f) : new Vector3(Size + 4f, 40f, 1f));
+            if (type == RoomType.Start)
+            {
+                Block("DashableObstacle", room, "Obstacles", new Vector3(-2.5f, 0f, 0f), new Vector3(1f, 2f, 2f)).tag = "Dashable";
+                Block("Obstacle", room, "Obstacles", new Vector3(2.5f, 0f, 0f), new Vector3(1f, 2f, 2f));
+            }
             if (pack != null)
             {
                 var spawner = Make("EnemySpawner", room.transform).AddComponent<EnemySpawner>();
@@ -69,6 +80,17 @@ namespace Example
             }
             return room;
         });
+
+        /// <summary>A solid box at the point of the room, a metre up, on the named layer.</summary>
+        private static GameObject Block(string name, Room room, string layer, Vector3 at, Vector3 size)
+        {
+            GameObject go = Make(name, room.transform, typeof(BoxCollider));
+            go.layer = LayerMask.NameToLayer(layer);
+            go.transform.localPosition = at;
+            go.GetComponent<BoxCollider>().center = new Vector3(0f, 1f, 0f);
+            go.GetComponent<BoxCollider>().size = size;
+            return go;
+        }
 
         private static Door Door(Room room, Vector2Int side)
         {
