@@ -47,15 +47,13 @@ namespace VALLATRO
             OnInventoryChanged?.Invoke();
         }
 
-        /// <summary>
-        /// Unlike the id overload, this raises no OnInventoryChanged, so listeners are not told.
-        /// </summary>
         public void UseItem(SO_ItemData itemData)
         {
             if (itemData.ItemQuantity > 0)
             {
                 itemData.ItemQuantity -= 1;
             }
+            OnInventoryChanged?.Invoke();
         }
 
         /// <summary>

@@ -150,10 +150,10 @@ namespace Game.Tests
             Assert.All(pack, e => Assert.Equal(8f, e.GetCurrentHealth()));
             Assert.Equal(1f, Find<Image>("FireUltimateBar").fillAmount);
             Play("press Ultimate", "wait 1");
-            Assert.Equal((15f, 7.2f, 1.2f), (Stats.AttackDamage, Stats.MovementSpeed, Stats.AttackSpeed));
+            Assert.Equal((15f, 7.2f, 1.2f, 5f), (Stats.AttackDamage, Stats.MovementSpeed, Stats.AttackSpeed, Stats.BurnDuration));
             Assert.True(Host.Find("fireUltimateVFX").activeSelf);
             Play("wait 4.5");
-            Assert.Equal((10f, 6f, 1f, 0f), (Stats.AttackDamage, Stats.MovementSpeed, Stats.AttackSpeed, Find<Image>("FireUltimateBar").fillAmount));
+            Assert.Equal((10f, 6f, 1f, 3f, 0f), (Stats.AttackDamage, Stats.MovementSpeed, Stats.AttackSpeed, Stats.BurnDuration, Find<Image>("FireUltimateBar").fillAmount));
             Assert.False(Host.Find("fireUltimateVFX").activeSelf);
 
             Enter("Melee", "Water", "Water");
@@ -186,6 +186,13 @@ namespace Game.Tests
             Assert.Equal((6f, 15f), (Stats.MovementSpeed, Stats.AttackDamage));
             Play("wait 5");
             Assert.Equal(10f, Stats.AttackDamage);
+
+            // Health heals at once, up to the maximum, and the bar shows it.
+            InventoryHotbar.Instance.SetHotbarSlot(Potion("Potion of Health"), 1);
+            Find<PlayerCombatHandler>("Player").ApplyDamage(10f);
+            Play("press HotbarSlot2", "wait 0.1");
+            Assert.Equal(100f, Stats.CurrentHealth);
+            Assert.Contains("text=\"100/100\"", Host.Show("HealthValue"));
         }
 
         private static SO_PotionData Potion(string name) => (SO_PotionData)GameData.Current.Items.Find(i => i.ItemName == name);

@@ -99,6 +99,7 @@ namespace Game.Tests
             Assert.Equal(dashed, Player.position);
             Play("wait 1", "press Dash", "release Dash", "wait 0.5");
             Assert.InRange(Vector3.Distance(dashed, Player.position), 4f, 5f);
+            Assert.True(Vector3.Angle(walked, Player.position - dashed) < 1f);
         }
 
         [Fact]

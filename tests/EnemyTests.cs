@@ -101,6 +101,16 @@ namespace Game.Tests
             Assert.Equal((90f, 12), (Stats.CurrentHealth, Active("TimedShot(Clone)")));
             Play("wait 2");
             Assert.Equal(0, Active("TimedShot(Clone)"));
+
+            // The boss head's attack of four split shots keeps its 52 ring shots in flight; a later ring of reused shots has 12 directions.
+            for (int i = 0; i < 4; i++) pool.SpawnFromPool("Split", new Vector3(3f * i - 4.5f, 1f, -10f), Quaternion.LookRotation(Vector3.back));
+            Play("wait 1.1");
+            Assert.Equal(52, Active("TimedShot(Clone)"));
+            Play("wait 3.5");
+            pool.SpawnFromPool("Split", new Vector3(0f, 1f, -10f), Quaternion.LookRotation(Vector3.back));
+            Play("wait 1.1");
+            Assert.Equal(12, Engine.SceneObjects().Where(g => g.name == "TimedShot(Clone)" && g.activeInHierarchy)
+                .Select(g => (Mathf.RoundToInt(g.transform.forward.x * 10f), Mathf.RoundToInt(g.transform.forward.z * 10f))).Distinct().Count());
         }
 
         [Fact]

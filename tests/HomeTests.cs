@@ -257,6 +257,10 @@ namespace Game.Tests
             InventoryMain.Instance.UseItem(items[1].ID);
             Assert.Equal(items[0].ItemQuantity.ToString(), slots[0].Find("Quantity").GetComponent<TMP_Text>().text);
             Assert.Equal(items[1].ItemQuantity.ToString(), slots[1].Find("Quantity").GetComponent<TMP_Text>().text);
+
+            int bluebells = Item("Bluebell").ItemQuantity;
+            Play("click 60 1020", "click 400 300", "drag BluebellSlot/BluebellIcon(Clone) CauldronPot", "click 60 1020", "click 1600 750");
+            Assert.Equal((bluebells - 1).ToString(), slots[items.IndexOf(Item("Bluebell"))].Find("Quantity").GetComponent<TMP_Text>().text);
         }
 
         [Fact]

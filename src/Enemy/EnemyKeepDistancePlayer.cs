@@ -28,7 +28,7 @@ namespace VALLATRO.Enemy
 
 
         /// <summary>
-        /// Caches the run-away range and the attack cooldown. Nothing here reads the attack range.
+        /// Caches the run-away range, the attack cooldown and the enemy's origin. Nothing here reads the attack range.
         /// </summary>
         public override void Initialize(GameObject enemyGameObject, EnemyStateMachine enemyStateMachine, Animator animator,
             GameObject player, StatsEnemy statsEnemy, EnemyState nextState)
@@ -42,18 +42,8 @@ namespace VALLATRO.Enemy
             _runFromPlayerRange = statsEnemy.RunFromPlayerRange;
             _attackSpeed = statsEnemy.AttackSpeed;
             _enemyNavmeshAgent = _enemyGameObject.GetComponent<NavMeshAgent>();
-        }
-
-        /// <summary>
-        /// Reads the origin only once the enemy object is set. On the first enable, before
-        /// Initialize, the origin stays at Vector3.zero.
-        /// </summary>
-        private void OnEnable()
-        {
-            if (_enemyGameObject != null)
-            {
-                _enemyOriginPosition = _enemyGameObject.GetComponent<EnemyBase>().OriginPosition;
-            }
+            // The origin is read once the enemy object is set; the copied asset's OnEnable ran before it.
+            _enemyOriginPosition = _enemyGameObject.GetComponent<EnemyBase>().OriginPosition;
         }
 
         /// <summary>

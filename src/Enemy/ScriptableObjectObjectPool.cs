@@ -86,9 +86,7 @@ namespace VALLATRO.Enemy
             {
                 GameObject objectToSpawn = _poolDictionary[selectedPoolTag].Dequeue();
                 objectToSpawn.transform.position = position;
-                // Unlike the Quaternion overload, this adds the Euler angles to the reused
-                // object's existing rotation rather than replacing it.
-                objectToSpawn.transform.Rotate(rotation);
+                objectToSpawn.transform.rotation = Quaternion.Euler(rotation);
                 objectToSpawn.SetActive(true);
                 _poolDictionary[selectedPoolTag].Enqueue(objectToSpawn);
             }

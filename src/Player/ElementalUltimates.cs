@@ -114,8 +114,7 @@ namespace VALLATRO.Player
             _playerStatsManager.AttackSpeed += attackSpeedIncrease;
             _playerStatsManager.BurnDamagePerIntervall += burnDamageIncrease;
             _playerStatsManager.MovementSpeed += movementSpeedIncrease;
-            // Replaces burn duration with the burst value rather than adding to it.
-            _playerStatsManager.BurnDuration = burnDurationIncrease;
+            _playerStatsManager.BurnDuration += burnDurationIncrease;
         }
         /// <summary>
         /// Recovers the normal stats of the player

@@ -257,7 +257,7 @@ namespace VALLATRO.Player
             spawnedObj.transform.rotation = _basicAttack_1_Spawner.transform.rotation;
             spawnedObj.SetActive(true);
         }
-        private void UpdateHealthBar()
+        public void UpdateHealthBar()
         {
             _healthBar.fillAmount = (_playerStatsManager.CurrentHealth / _playerStatsManager.MaxHealth);
             _healthValue.text = _playerStatsManager.CurrentHealth.ToString("0") + "/" + _playerStatsManager.MaxHealth.ToString();

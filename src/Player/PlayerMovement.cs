@@ -59,12 +59,12 @@ namespace VALLATRO.Player
             // diagonal.
             _isoVector = IsoVectorConvert(_inputVector);
 
-            _lookVector.x = _transform.position.x + _isoVector.x;
-            _lookVector.y = _transform.position.y;
-            _lookVector.z = _transform.position.z + _isoVector.z;
-            _transform.LookAt(_lookVector);
             if (movementInput != Vector2.zero)
             {
+                _lookVector.x = _transform.position.x + _isoVector.x;
+                _lookVector.y = _transform.position.y;
+                _lookVector.z = _transform.position.z + _isoVector.z;
+                _transform.LookAt(_lookVector);
                 InputBuffer.BufferInput(ActionType.Walk, 0.2f);
             }
         }
@@ -163,6 +163,8 @@ namespace VALLATRO.Player
             }
 
             _rigidBody.MovePosition(_pointToDashTo);
+            // The look point goes with the player, so a dash from standstill afterwards keeps this direction.
+            _lookVector = _pointToDashTo + _transform.forward;
 
             _navMeshAgent.enabled = true;
 

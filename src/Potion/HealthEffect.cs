@@ -4,8 +4,8 @@ using UnityEngine;
 namespace VALLATRO.Potion
 {
     /// <summary>
-    /// One-off heal that adds EffectValue to CurrentHealth. No End override is present, so the heal
-    /// is kept when the duration expires.
+    /// One-off heal that adds EffectValue to CurrentHealth, up to MaxHealth, and shows it on the
+    /// health bar. No End override is present, so the heal is kept when the duration expires.
     /// </summary>
     public class HealthEffect : BuffEffect
     {
@@ -13,7 +13,8 @@ namespace VALLATRO.Potion
         {
             base.Apply(potionData, playerStatsManager);
 
-            _playerStatsManager.CurrentHealth += potionData.EffectValue;
+            _playerStatsManager.CurrentHealth = Mathf.Clamp(_playerStatsManager.CurrentHealth + potionData.EffectValue, 0, _playerStatsManager.MaxHealth);
+            Singleton<PlayerCombatHandler>.Instance.UpdateHealthBar();
             DebugLogger.Log("Applied health potion healing");
         }
     }
