@@ -110,6 +110,10 @@ namespace Game.Tests
             Play("wait 0.5", "event PlayerModel ActivateRangeBasicAttack_3", "wait 0.5");
             Assert.Equal(6f, enemy.GetCurrentHealth());
             Assert.Equal(new[] { "8!", "8!", "8!" }, DamageNumbers(enemy));
+            // A number's animation ends in DestroyParent: that popup goes, its owner and the other numbers stay.
+            Play("event MeleeEnemy(Clone)/DamageText(Clone)/Text DestroyParent");
+            Assert.True(enemy != null);
+            Assert.Equal(new[] { "8!", "8!" }, DamageNumbers(enemy));
             Assert.Equal(10, Projectiles("Projectile1(Clone)").Length);
             Assert.All(Projectiles("Projectile1(Clone)").Concat(Projectiles("Projectile2(Clone)")), p => Assert.False(p.activeSelf));
         }

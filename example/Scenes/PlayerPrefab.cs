@@ -160,13 +160,13 @@ namespace Example
             playerInput.Bind("HotbarSlot4", hotbar.OnHotbarSlot4);
         }
 
-        /// <summary>A damage number: a canvas whose first child shows the text.</summary>
+        /// <summary>A damage number: a canvas whose first child shows the text; that child's animation ends in DestroyParent.</summary>
         public static DamageIndicator DamageIndicator(Transform owner)
         {
             GameObject text = Engine.Asset(() =>
             {
                 GameObject canvas = new GameObject("DamageText", typeof(Canvas));
-                Make("Text", canvas.transform, typeof(TextMeshProUGUI));
+                Make("Text", canvas.transform, typeof(TextMeshProUGUI), typeof(Animator), typeof(DestroyOnAnimationEnd));
                 return canvas;
             });
             var indicator = owner.gameObject.AddComponent<DamageIndicator>();
