@@ -40,6 +40,9 @@ namespace Game.Tests
                     Assert.Same(path[i].Room.GetDoorForDirection(-step), exit.ConnectedDoor);
                 }
             }
+            // A later search from a cell that an earlier path passed starts its path at that cell.
+            GridNode passed = level.Paths[0][2];
+            Assert.Same(passed, new BiasedAStarAlgorithm(1f, level).FindBiasedAStarPath(passed.Position, level.End.Position, Vector2Int.up, true)[0]);
             Assert.True(NavMesh.SamplePosition(Vector3.zero, out _, 1f, NavMesh.AllAreas));
             foreach (GridNode node in level.RoomNodes)
                 Assert.Equal((node.Position - Vector2Int.zero).sqrMagnitude <= 1, node.Room.gameObject.activeSelf);

@@ -37,8 +37,8 @@ namespace VALLATRO.Dungeon
 
             startNode.HCost = GetManhattanDistance(startGridPos, goalGridPos);
             startNeighbourNode.HCost = GetManhattanDistance(firstNeighbourGridPos, goalGridPos);
-            // The start cell's own parent is not reset here. It keeps whatever value a previous
-            // search left.
+            // The start cell ends the path, so a parent that a previous search left on it is cleared.
+            startNode.Parent = null;
             startNeighbourNode.Parent = startNode;
             openSet.Enqueue(startNeighbourNode);
 

@@ -372,7 +372,7 @@ namespace VALLATRO.Dungeon
 
             if (eligibleRooms.Count == 0)
             {
-                throw new ArgumentException($"No eligible Rooms found for {string.Join(",", targetDirections)}");
+                return null;
             }
 
             return GetRandomItemFromList(eligibleRooms);
