@@ -100,10 +100,17 @@ namespace VALLATRO.Enemy
             int index = Random.Range(0, _items.Count); 
 
             var position = new Vector3(0,0,0);
-            // A zero vector means "no spot yet". The loop retries until no Walls-layer collider
-            // lies within 2 units.
+            // A zero vector means "no spot yet". The loop tries up to 100 spots for one with no
+            // Walls-layer collider within 2 units; with none, the item drops where the enemy stands.
+            int tries = 0;
             while (Vector3.Distance(position,  new Vector3(0,0,0)) == 0)
             {
+                if (tries++ == 100)
+                {
+                    position = transform.position;
+                    position.y = 0.5f;
+                    break;
+                }
                 position = possiblePosition();
                 Collider[] hitColliders = Physics.OverlapSphere(position, 2f);
                 foreach (var hitCollider in hitColliders)
