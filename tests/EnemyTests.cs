@@ -96,16 +96,16 @@ namespace Game.Tests
             Assert.Equal((false, true), (glow.transform.GetChild(0).gameObject.activeSelf, glow.transform.GetChild(1).gameObject.activeSelf));
             Play("wait 0.6");
             Assert.False(glow.activeSelf);
-            Assert.Equal((0, 13), (Active("SplitShot(Clone)"), Active("TimedShot(Clone)")));
+            Assert.Equal((0, 12), (Active("SplitShot(Clone)"), Active("TimedShot(Clone)")));
             Play("wait 1.2");
-            Assert.Equal((90f, 12), (Stats.CurrentHealth, Active("TimedShot(Clone)")));
+            Assert.Equal((90f, 11), (Stats.CurrentHealth, Active("TimedShot(Clone)")));
             Play("wait 2");
             Assert.Equal(0, Active("TimedShot(Clone)"));
 
-            // The boss head's attack of four split shots keeps its 52 ring shots in flight; a later ring of reused shots has 12 directions.
+            // The boss head's attack of four split shots keeps its 48 ring shots in flight; a later ring of reused shots has 12 directions.
             for (int i = 0; i < 4; i++) pool.SpawnFromPool("Split", new Vector3(3f * i - 4.5f, 1f, -10f), Quaternion.LookRotation(Vector3.back));
             Play("wait 1.1");
-            Assert.Equal(52, Active("TimedShot(Clone)"));
+            Assert.Equal(48, Active("TimedShot(Clone)"));
             Play("wait 3.5");
             pool.SpawnFromPool("Split", new Vector3(0f, 1f, -10f), Quaternion.LookRotation(Vector3.back));
             Play("wait 1.1");
@@ -125,7 +125,7 @@ namespace Game.Tests
             Transform hand = Host.Find("LeftHand").transform, head = Host.Find("MiniBossHead").transform;
             Vector3 post = hand.position, headStart = head.position;
             Play("wait 2.5");
-            Assert.Equal(new[] { "Spawn", "Detach", "Attach" }, Triggers(hand));
+            Assert.Equal(new[] { "Spawn", "Detach" }, Triggers(hand));
             Play("event LeftHand/Model EndAnimationEvent", "wait 1");
             Assert.True(Vector3.Distance(hand.position, post) > 1f);
             Play("wait 3");

@@ -65,11 +65,12 @@ namespace VALLATRO.Enemy
                 _enemyTransform.position = _spawnPoint;
             }
             // _nextAttack is never set on entry. It keeps the value from the last reattach, or 0
-            // on first use, so the first detach happens at once.
+            // on first use, so the first detach happens at once. The enemy stays on its post until
+            // the Detach animation's end event hands over, and does not detach again meanwhile.
             if ((_nextAttack < Time.time)&&_attached)
             {
                 _enemyAnimator.SetTrigger("Detach");
-                _attached = false;
+                _nextAttack = float.MaxValue;
                 _enemyTransform.position = _spawnPoint;
             }
 
