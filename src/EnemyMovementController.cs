@@ -15,7 +15,7 @@ namespace VALLATRO
         private void Start()
         {
             _enemyNavmeshAgent = GetComponent<NavMeshAgent>();
-            _enemyNavmeshAgent.speed = 20;
+            _enemyNavmeshAgent.speed = _enemyMovementSpeed;
             
             if (player == null)
             {

@@ -12,9 +12,8 @@ namespace VALLATRO.Enemy
 
         private void Start()
         {
-            // Uses the first Room found in the scene, not necessarily the room this trigger
-            // belongs to.
-            _room = FindObjectOfType<Room>();
+            // The trigger belongs to the room it stands in.
+            _room = GetComponentInParent<Room>();
         }
 
         private void OnTriggerEnter(Collider other)
