@@ -182,7 +182,7 @@ namespace Example
         /// The enemies' projectile pool (StartObjectPool fills it): plain shots, shots with an impact effect,
         /// shots with a timed life, and shots that split up into a ring of timed ones. Each hurts the player.
         /// Each pool holds what its shooters fire before those shots end (a wall, the player, their life): a
-        /// ranged enemy's bursts, the boss head's volleys, its attack of four split shots and their 52 ring shots.
+        /// ranged enemy's bursts, the boss head's volleys, its attack of four split shots and their 48 ring shots.
         /// </summary>
         public static ScriptableObjectObjectPool ProjectilePool() => Engine.Asset(() =>
         {
@@ -198,7 +198,7 @@ namespace Example
             Set(split.GetComponent<SplitUpProjectile>(), "projectileType", "Timed");
             var pools = new List<ScriptableObjectObjectPool.Pool>();
             foreach (var (tag, prefab, size) in new[] { ("Basic", Shot("Shot", stats, typeof(BasicProjectile)), 10), ("Glow", glow, 6),
-                         ("Timed", Shot("TimedShot", stats, typeof(ProjectileWithTimedLife)), 52), ("Split", split, 4) })
+                         ("Timed", Shot("TimedShot", stats, typeof(ProjectileWithTimedLife)), 48), ("Split", split, 4) })
                 pools.Add(new ScriptableObjectObjectPool.Pool { Tag = tag, Prefab = prefab, Size = size });
             return Set(pool, "pools", pools);
         });

@@ -134,9 +134,9 @@ namespace VALLATRO.Enemy
 
         private Vector3 GetRandomSpawnPositionWithinRadius(float radius)
         {
-            // x and z come from two separate samples, so each one lies in [-1, 1] on its own. For
-            // a radius of 3, the offset can reach about 4.24 along a diagonal.
-            return new Vector3(Random.insideUnitSphere.x, 0f, Random.insideUnitSphere.z) * radius;
+            // x and z come from one point of the unit sphere, so the offset stays within the radius.
+            Vector3 offset = Random.insideUnitSphere;
+            return new Vector3(offset.x, 0f, offset.z) * radius;
         }
 
         public void RemoveEnemyFromList(EnemyBase deadEnemy)

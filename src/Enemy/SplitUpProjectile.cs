@@ -56,9 +56,8 @@ namespace VALLATRO.Enemy
            int rotationSpeed = 30;
            float angle = 0;
 
-           // Angles run 0, 30, ..., 360, which gives 13 spawns. Because 0 and 360 face the same
-           // way, two projectiles overlap.
-           while (angle <= 360)
+           // Angles run 0, 30, ..., 330, which gives 12 spawns, one for each direction.
+           while (angle < 360)
            {
                scriptableObjectObjectPool.SpawnFromPool(projectileType, gameObject.transform.position, new Vector3(0, angle, 0));
                angle = angle + rotationSpeed;
