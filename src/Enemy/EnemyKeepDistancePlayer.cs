@@ -47,6 +47,18 @@ namespace VALLATRO.Enemy
         }
 
         /// <summary>
+        /// Reads the origin only once the enemy object is set. On the first enable, before
+        /// Initialize, it is not set yet, and Initialize reads the origin.
+        /// </summary>
+        private void OnEnable()
+        {
+            if (_enemyGameObject != null)
+            {
+                _enemyOriginPosition = _enemyGameObject.GetComponent<EnemyBase>().OriginPosition;
+            }
+        }
+
+        /// <summary>
         /// With AttackSpeed 3 and entry at time 5, the state hands over at a little after time 8,
         /// whatever movement branch is running.
         /// </summary>
