@@ -160,6 +160,15 @@ namespace Game.Tests
             Assert.Equal((10f, 6f, 1f, 3f, 0f), (Stats.AttackDamage, Stats.MovementSpeed, Stats.AttackSpeed, Stats.BurnDuration, Find<Image>("FireUltimateBar").fillAmount));
             Assert.False(Host.Find("fireUltimateVFX").activeSelf);
 
+            // A burn started before the burst keeps its own duration and damage when another starts during it.
+            Enter("Melee", "Fire", "Fire");
+            pack = Spawn(new Vector3(0f, 0f, 2f), Enumerable.Repeat(Enemies.Melee(), 10).ToArray());
+            EnemyBase late = Spawn(new Vector3(0f, 0f, -2f), Enemies.Melee())[0];
+            Play(Swing, "press Ultimate");
+            Face(late);
+            Play(Swing, "wait 3.5");
+            Assert.All(pack, e => Assert.Equal(8f, e.GetCurrentHealth()));
+
             Enter("Melee", "Water", "Water");
             pack = Spawn(new Vector3(0f, 0f, 1.8f), Enumerable.Repeat(Enemies.Melee(), 5).ToArray());
             Play("wait 2", Claws, Claws, Swing);

@@ -44,11 +44,10 @@ namespace VALLATRO.Player
         protected PlayerStatsManager _playerStatsManager;
 
         /// <summary>
-        /// Static, so every Fire instance shares the duration and damage last set by any burn
-        /// start.
+        /// Each Fire instance keeps the duration and damage set by its own burn start.
         /// </summary>
-        static float _duration;
-        static float _elementDamage;
+        float _duration;
+        float _elementDamage;
 
         public Fire(IDamageable enemy, PlayerStatsManager playerStatsManager) : base(enemy, playerStatsManager)
         {
