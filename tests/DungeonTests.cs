@@ -103,6 +103,12 @@ namespace Game.Tests
             Play("wait 1", "press Dash", "release Dash", "wait 0.5");
             Assert.InRange(Vector3.Distance(dashed, Player.position), 4f, 5f);
             Assert.True(Vector3.Angle(walked, Player.position - dashed) < 1f);
+
+            // As a special attack ends, a dash waits for the dash's cooldown like every other.
+            Play("wait 1", "press Dash", "release Dash", "wait 0.3");
+            dashed = Player.position;
+            Play("press SpecialAttack", "event PlayerModel SetAnimationStateToFinished", "press Dash", "wait 0.1");
+            Assert.Equal(dashed, Player.position);
         }
 
         [Fact]

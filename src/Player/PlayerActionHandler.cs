@@ -249,7 +249,8 @@ namespace VALLATRO.Player
                 TransitionToAction(ActionType.Combat);
                 return true;
             }
-            if (InputBuffer.IsInputBuffered(ActionType.Dash) && AnimationStateHandler.GetCurrentAnimationState() == AnimationState.Finished)
+            if (InputBuffer.IsInputBuffered(ActionType.Dash) && AnimationStateHandler.GetCurrentAnimationState() == AnimationState.Finished
+                && !DontDestroyOnLoadSingleton<CooldownHandler>.Instance.IsOnCooldown(ActionType.Dash))
             {
                 TransitionToAction(ActionType.Dash);
                 return true;
