@@ -188,9 +188,6 @@ namespace Example
             GameObject projectile = new GameObject(name, typeof(SphereCollider), typeof(Rigidbody));
             projectile.GetComponent<SphereCollider>().isTrigger = true;
             projectile.GetComponent<SphereCollider>().radius = 0.3f;
-            // The launch is an impulse of speed × fixed step, so a mass of one fixed step makes the body fly
-            // at speed, as its travelled distance counts.
-            projectile.GetComponent<Rigidbody>().mass = 0.02f;
             var damage = projectile.AddComponent<RangeCombatApplyDamage>();
             Set(damage, "speed", speed);
             Set(damage, "_rb", projectile.GetComponent<Rigidbody>());

@@ -51,7 +51,7 @@ namespace VALLATRO.Player
 		#region Methods
 		void LaunchProjectile()
 		{
-			_rb.AddForce(transform.forward * speed * Time.fixedDeltaTime, ForceMode.Impulse);
+			_rb.AddForce(transform.forward * speed, ForceMode.VelocityChange);
 		}
 		/// <summary>
 		/// Each trigger contact deals damage and starts its own disable coroutine; several hits
