@@ -86,6 +86,7 @@ namespace Game.Tests
             // West of the start point: a dash passes through the Dashable obstacle (x -3 to -2), then stops at the wall.
             Play("wait 1", "press Move -0.7071 -0.7071", "release Move", "press Dash", "release Dash", "wait 0.5");
             Assert.InRange(Player.position.x, -4.5f, -3.5f);
+            Assert.Equal(LayerMask.NameToLayer("Obstacles"), Host.Find("DashableObstacle").layer);
             Play("wait 1", "press Move -0.7071 -0.7071", "wait 1.3", "release Move", "wait 0.2", "press Dash", "release Dash", "wait 0.5");
             Assert.Equal(-15.5f, Player.position.x, 2);
 

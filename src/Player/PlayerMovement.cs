@@ -182,7 +182,8 @@ namespace VALLATRO.Player
                 RaycastHit hit = hits[i];
                 currentObjPoint = hit.point;
                 // The hit object is moved to layer 3 only for the linecast, which finds its far
-                // side from beyond it, then reset to layer 0 whatever its original layer was.
+                // side from beyond it, then put back on its own layer.
+                int originalLayer = hit.collider.gameObject.layer;
                 hit.collider.gameObject.layer = 3;
                 Vector3 highestPoint = Vector3.zero;
                 RaycastHit hit2;
@@ -196,7 +197,7 @@ namespace VALLATRO.Player
                     highestPoint.z = otherObjPoint.z + 1;
                     highestPoint.y = otherObjPoint.y;
                 }
-                hit.collider.gameObject.layer = 0;
+                hit.collider.gameObject.layer = originalLayer;
 
                 _pointToDashTo = BoxCheckSpaceBetween(otherObjPoint, highestPoint);
                 // A changed result means free space was found behind this obstacle, so the dash
