@@ -99,10 +99,10 @@ namespace VALLATRO.Player
 
             _pointToDashTo = BoxCheckSpaceBetween(centerOfPlayer + _transform.forward * _maxDistance, centerOfPlayer);
 
-            RaycastHit[] colliderHits = Physics.RaycastAll(centerOfPlayer, _transform.forward, _maxDistance, _dashMask);
+            RaycastHit[] colliderHits = Physics.RaycastAll(centerOfPlayer, _transform.forward, _maxDistance, _dashMask).OrderBy(hit => hit.distance).ToArray();
 
-            // RaycastAll results are ordered by distance here; the first non-Dashable hit ends the
-            // dash, dropping it and every hit behind it.
+            // RaycastAll results come in no set order, so they are sorted by distance here; the first
+            // non-Dashable hit ends the dash, dropping it and every hit behind it.
             if (colliderHits.Length != 0)
             {
                 var filterewRayCastHit = colliderHits.ToList();
