@@ -18,9 +18,7 @@ namespace VALLATRO.Player
         private void OnTriggerEnter(Collider other)
         {
             var component = other.GetComponent<IDamageable>();
-            // A health of exactly zero still passes, so an enemy at zero health can still heal the
-            // player.
-            if (component != null && component.GetCurrentHealth() >= 0)
+            if (component != null && component.GetCurrentHealth() > 0)
             {
                 component.ApplyDamage(_playerStatsManager.BurstWaterDamagePerIntervall);
                 // Heals by the configured damage amount, not by the damage actually dealt.
