@@ -328,8 +328,7 @@ namespace VALLATRO
 
             CurrentWeapon = _playerStats._Weapon;
             AttackSpeed = _playerStats._BaseAttackSpeed;
-            // This must run after CurrentWeapon is set. It reads the weapon from the config,
-            // though, not from CurrentWeapon.
+            // This must run after CurrentWeapon is set, as it reads the weapon from there.
             ChooseDamageValueForWeapon();
             Combo2PercentageIncrease = _playerStats._BaseCombo2PercentageIncrease;
             Combo3PercentageIncrease = _playerStats._BaseCombo3PercentageIncrease;
@@ -364,17 +363,15 @@ namespace VALLATRO
         }
 
         /// <summary>
-        /// Picks the base damage for the configured weapon. For any other weapon value,
+        /// Picks the base damage for the current weapon. For any other weapon value,
         /// AttackDamage is left as it was, which is zero on first call.
         /// </summary>
         public void ChooseDamageValueForWeapon()
         {
-            // The check reads _playerStats._Weapon, so changing CurrentWeapon at runtime and
-            // calling this again does not change the damage.
-            if (_playerStats._Weapon == WeaponEnums.Melee)
+            if (CurrentWeapon == WeaponEnums.Melee)
             {
                 AttackDamage = _playerStats._BaseMeleeAttackDamage;
-            } else if (_playerStats._Weapon == WeaponEnums.Range)
+            } else if (CurrentWeapon == WeaponEnums.Range)
             {
                 AttackDamage = _playerStats._BaseRangeAttackDamage;
             }
