@@ -88,7 +88,7 @@ namespace Game.Tests
             Assert.InRange(Player.position.x, -4.5f, -3.5f);
             Assert.Equal(LayerMask.NameToLayer("Obstacles"), Host.Find("DashableObstacle").layer);
             Play("wait 1", "press Move -0.7071 -0.7071", "wait 1.3", "release Move", "wait 0.2", "press Dash", "release Dash", "wait 0.5");
-            Assert.Equal(-15.5f, Player.position.x, 2);
+            Assert.Equal(-15f, Player.position.x, 2);
 
             Vector3 from = Player.position;
             Play("wait 1", "press Move 1 0", "wait 1", "release Move", "wait 0.2");

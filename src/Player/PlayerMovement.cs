@@ -124,7 +124,7 @@ namespace VALLATRO.Player
                 }
                 else
                 {
-                    _pointToDashTo = _transform.position + _transform.forward * _maxDistance;
+                    _pointToDashTo = _transform.position + _transform.forward * (_maxDistance - _colliderRadius);
                 }
             }
 
