@@ -58,6 +58,10 @@ namespace Game.Tests
             Assert.Equal(3, Stock("Bluebell"));
             Play("wait 1.5");
             Assert.Null(Host.Find("DisplaySlot/PotionOfSpeedIcon(Clone)"));
+
+            // A load while the cauldron is shut changes the stock; reopened, the special shelf shows it too.
+            Play("click 60 1020", "button LoadButton", "click 400 300");
+            Assert.Equal(("5", "1"), (Text("FireRootCount"), Text("DragonScaleCount")));
         }
 
         [Fact]

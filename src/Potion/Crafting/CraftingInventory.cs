@@ -42,6 +42,11 @@ namespace VALLATRO.Potion.Crafting
             }
         }
 
+        private void OnDestroy()
+        {
+            HomeSegmentManager.OnSegmentOpened -= UpdateItems;
+        }
+
         protected virtual void UpdateItems(Segments segmentID)
         {
             if (segmentID == _containingSegment)

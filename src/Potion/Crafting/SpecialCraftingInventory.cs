@@ -9,11 +9,12 @@ namespace VALLATRO.Potion.Crafting
     public class SpecialCraftingInventory : CraftingInventory
     {
         /// <summary>
-        /// Does not call base.Start, so it is not subscribed to OnSegmentOpened and this
-        /// UpdateItems override is not reached from here.
+        /// Does not call base.Start, so it subscribes this UpdateItems override to OnSegmentOpened
+        /// itself.
         /// </summary>
         protected override void Start()
         {
+            HomeSegmentManager.OnSegmentOpened += UpdateItems;
             _itemData = Singleton<InventoryMain>.Instance.GetSpecialIngredients();
 
             for (int i = 0; i < _itemData.Length; i++)
