@@ -129,6 +129,7 @@ namespace Game.Tests
             Start("HomeSegment");
             Play("wait 0.1", "button AddFiveButton", "button SaveButton");
             HomeSegmentManager home = Object.FindObjectOfType<HomeSegmentManager>();
+            TMP_Text label = Find<TMP_Text>("MoneyText");
             PotionSubmission[] orders = PotionSubmissionManager.Instance.PotionSubmissions;
 
             GameOverHandler.Instance.GameOver("You died");
@@ -143,6 +144,10 @@ namespace Game.Tests
             Assert.NotSame(home, Object.FindObjectOfType<HomeSegmentManager>());
             Assert.NotSame(orders, PotionSubmissionManager.Instance.PotionSubmissions);
             Assert.Equal("Money: 0", Text("MoneyText"));
+
+            // A load in the new day writes the new scene's label, no longer the left one's.
+            Play("button AddFiveButton", "button SaveButton", "button LoadButton");
+            Assert.Equal(("Money: 5", "Money: 0"), (Text("MoneyText"), label.text));
         }
 
         [Fact]
@@ -273,6 +278,8 @@ namespace Game.Tests
             InventoryHotbar.Instance.SetHotbarSlot(potion, 0);
             Play("click 1200 500", "button GoButton", "wait 1");
             Assert.Equal("MainLevel", SceneManager.GetActiveScene().name);
+            PlayerStatsManager first = Object.FindObjectOfType<PlayerStatsManager>();
+            float speed = first.MovementSpeed;
 
             Play("press Move 0 -1", "wait 2.5", "release Move");
             Assert.True(Host.Find("ExitPopup").activeInHierarchy);
@@ -281,10 +288,14 @@ namespace Game.Tests
             Assert.Equal(quantity + 1, potion.ItemQuantity);
             Assert.Null(InventoryHotbar.Instance.PotionDataSlots[0]);
 
-            // The dungeon's own player and HUD come back on the next run; its pause menu's Home hands the belt back too.
+            // The dungeon's own player and HUD come back on the next run, and a potion there acts on that player only;
+            // its pause menu's Home hands the belt back too.
             InventoryHotbar.Instance.SetHotbarSlot(potion, 0);
+            InventoryHotbar.Instance.SetHotbarSlot(potion, 1);
             Play("click 1200 500", "button GoButton", "wait 1");
             Assert.Equal("100/100", Text("HealthValue"));
+            Play("press HotbarSlot2", "wait 0.1");
+            Assert.Equal((speed, speed * potion.EffectValue), (first.MovementSpeed, Object.FindObjectOfType<PlayerStatsManager>().MovementSpeed));
             Play("key Escape", "button HomeButton", "wait 0.1");
             Assert.Equal(("HomeSegment", quantity + 2), (SceneManager.GetActiveScene().name, potion.ItemQuantity));
             Assert.Null(InventoryHotbar.Instance.PotionDataSlots[0]);

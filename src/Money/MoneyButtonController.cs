@@ -28,6 +28,11 @@ namespace VALLATRO.Money
             UpdateMoneyText();
         }
 
+        private void OnDestroy()
+        {
+            DataPersistence.DataPersistence.Loaded -= UpdateMoneyText;
+        }
+
         private void OnAddOneButton()
         {
             _moneyManager.AddAmount(1);

@@ -23,6 +23,11 @@ namespace VALLATRO.Potion
             Potion.PotionConsumed.AddListener(AddPotionEffect);
         }
 
+        private void OnDestroy()
+        {
+            Potion.PotionConsumed.RemoveListener(AddPotionEffect);
+        }
+
         private void Update()
         {
             // Iterates backwards because RemovePotionEffect shrinks both lists; a forward loop

@@ -21,6 +21,7 @@ namespace UnityEngine.Events
     {
         [NonSerialized] private List<UnityAction<T0>> _listeners = new List<UnityAction<T0>>();
         public void AddListener(UnityAction<T0> call) => _listeners.Add(call);
+        public void RemoveListener(UnityAction<T0> call) => _listeners.RemoveAll(l => l.Equals(call));
         public void Invoke(T0 arg0) { foreach (UnityAction<T0> call in _listeners.ToArray()) call(arg0); }
     }
 }
