@@ -21,6 +21,11 @@ namespace VALLATRO
 
             pauseMenu.SetActive(false);
         }
+
+        private void OnDestroy()
+        {
+            SceneManager.sceneLoaded -= OnSceneLoaded;
+        }
         // Update is called once per frame
         private void Update()
         {

@@ -202,6 +202,7 @@ namespace VALLATRO
 
         private void OnDestroy()
         {
+            DialogueManager.DialogueStarted -= SetDialogueEnabled;
             DialogueManager.DialogueEnded -= CloseSegments;
         }
     }
