@@ -18,6 +18,9 @@ namespace VALLATRO
 
         public void PlayLoop(AudioClip audioClip)
         {
+            // A new loop ends a fade that is still running, and plays at full volume.
+            StopAllCoroutines();
+            _musicSource.volume = 1f;
             _musicSource.clip = audioClip;
             _musicSource.Play();
         }
@@ -25,9 +28,9 @@ namespace VALLATRO
         public void PlayOneShot(AudioClip audioClip)
         {
             _musicSource.PlayOneShot(audioClip);
-            // The end time is taken on the DSP clock from the clip currently assigned to the
-            // source, not from the one-shot clip. PlayScheduled then uses it as its start time.
-            _clipEnd = _musicSource.clip.length + AudioSettings.dspTime;
+            // The end time is taken on the DSP clock from the one-shot clip. PlayScheduled then
+            // uses it as its start time.
+            _clipEnd = audioClip.length + AudioSettings.dspTime;
         }
 
         public void PlayScheduled(AudioClip audioClip)
@@ -57,13 +60,22 @@ namespace VALLATRO
 
         public void PlayBossTheme()
         {
+            StartCoroutine(BossTheme());
+        }
+
+        /// <summary>
+        /// The boss theme starts at full volume once what was playing has faded out.
+        /// </summary>
+        private System.Collections.IEnumerator BossTheme()
+        {
             // Fade only when something is playing.
             if (_musicSource.isPlaying)
             {
-                StartCoroutine(FadeOut(2f));
+                yield return FadeOut(2f);
             }
             
             _musicSource.clip = _bossTheme;
+            _musicSource.volume = 1f;
             _musicSource.Play();
         }
 
@@ -76,7 +88,7 @@ namespace VALLATRO
             while (startTime < seconds)
             {
                 startTime += Time.deltaTime;
-                _musicSource.volume = Mathf.Lerp(1f, 0f, 0.01f);
+                _musicSource.volume = Mathf.Lerp(1f, 0f, startTime / seconds);
                 yield return null;
             }
 
@@ -90,7 +102,7 @@ namespace VALLATRO
             while (startTime < seconds)
             {
                 startTime += Time.deltaTime;
-                _musicSource.volume = Mathf.Lerp(0f, 1f, 0.01f);
+                _musicSource.volume = Mathf.Lerp(0f, 1f, startTime / seconds);
                 yield return null;
             }
 

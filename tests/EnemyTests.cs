@@ -121,13 +121,16 @@ namespace Game.Tests
             Assert.False(Host.Find("MiniBossArena").activeSelf);
             WalkTo(Object.FindObjectOfType<DungeonGenerator>().DungeonLevel.End.Room.transform.position + new Vector3(-1.5f, 0f, 0f));
             Assert.True(Host.Find("MiniBossArena").activeSelf);
-            Assert.Contains("clip=BossTheme playing=True", Host.Show("SoundManager"));
+            // The boss theme starts, at full volume, once the dungeon theme has faded out.
+            AudioSource music = Find<AudioSource>("SoundManager");
+            Assert.Equal(("DungeonTheme", true), (music.clip.name, music.volume < 0.5f));
             Transform hand = Host.Find("LeftHand").transform, head = Host.Find("MiniBossHead").transform;
             Vector3 post = hand.position, headStart = head.position;
             Play("wait 2.5");
             Assert.Equal(new[] { "Spawn", "Detach" }, Triggers(hand));
             Play("event LeftHand/Model EndAnimationEvent", "wait 1");
             Assert.True(Vector3.Distance(hand.position, post) > 1f);
+            Assert.Equal(("BossTheme", true, 1f), (music.clip.name, music.isPlaying, music.volume));
             Play("wait 3");
             Assert.Equal((true, "Attach"), (Vector3.Distance(hand.position, post) < 1f, Triggers(hand).Last()));
             Assert.True(Vector3.Distance(head.position, headStart) > 1f);
