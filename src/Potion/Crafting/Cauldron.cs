@@ -296,7 +296,8 @@ namespace VALLATRO.Potion.Crafting
         }
 
         /// <summary>
-        /// Ingredients still in the cauldron are handed back to the inventory when it is disabled.
+        /// Ingredients still in the cauldron are handed back to the inventory when it is disabled,
+        /// and the cauldron is emptied of them.
         /// </summary>
         private void OnDisable()
         {
@@ -307,6 +308,8 @@ namespace VALLATRO.Potion.Crafting
                     Singleton<InventoryMain>.Instance.AddItem(_ingredients[i]);
                 }
             }
+            Reset();
+            EnableBrewing(false);
         }
     }
 }
