@@ -31,12 +31,13 @@ namespace VALLATRO.Potion
             // Replaces the previous orders completely, so earlier Submitted flags are lost.
             _potionSubmissions = new PotionSubmission[submissionAmount];
             SO_ItemData[] potions = Singleton<InventoryMain>.Instance.GetItemsByType(ItemDataType.Potion);
+            System.Random random = new System.Random();
 
             for (int i = 0; i < _potionSubmissions.Length; i++)
             {
                 // Picks with replacement, so duplicate orders are possible; an empty potion list
                 // makes Next(0) return 0 and the index throws.
-                SO_ItemData currentItemData = potions[new System.Random().Next(potions.Length)];
+                SO_ItemData currentItemData = potions[random.Next(potions.Length)];
                 _potionSubmissions[i] = new PotionSubmission(currentItemData.ItemName, currentItemData.ItemIcon, false);
             }
 
