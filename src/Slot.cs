@@ -59,7 +59,7 @@ namespace VALLATRO
             
             // Special slots accept only non-stackable items and regular slots only stackable ones.
             // A mismatch returns without setting ParentAfterDrag.
-            if (_draggableItem.ItemData.IsItemStackable == _isSpecial) return;
+            if (_draggableItem != null && _draggableItem.ItemData.IsItemStackable == _isSpecial) return;
         
             if (_itemInSlot == null)
             {
