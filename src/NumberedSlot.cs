@@ -18,6 +18,12 @@ namespace VALLATRO
             ((PotionBelt)_container).Add(draggableItem.ItemData, _number);
         }
 
+        public override void Remove()
+        {
+            ((PotionBelt)_container).Remove(_number);
+            _itemInSlot = null;
+        }
+
         public override void OnDrop(PointerEventData eventData)
         {
             GameObject dropped = eventData.pointerDrag;

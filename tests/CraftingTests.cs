@@ -123,9 +123,9 @@ namespace Game.Tests
             Assert.Equal("Potion of Speed", hotbar[0].ItemName);
             Assert.Equal("Potion of Health", hotbar[2].ItemName);
             Assert.Equal(1, Stock("Potion of Speed"));
-            Play("drag BeltSlot1/PotionOfSpeedIcon(Clone) PotionOfSpeedSlot");
-            Assert.Null(hotbar[0]);
-            Assert.Equal(2, Stock("Potion of Speed"));
+            Play(FromShelf("PotionOfSpeed", "BeltSlot2"), "drag BeltSlot1/PotionOfSpeedIcon(Clone) PotionOfSpeedSlot");
+            Assert.Equal((null, "Potion of Speed"), (hotbar[0], hotbar[1]?.ItemName));
+            Assert.Equal(1, Stock("Potion of Speed"));
 
             Play("click 60 1020", "click 1200 500", "button GoButton", "wait 1");
             Assert.Equal("MainLevel", SceneManager.GetActiveScene().name);

@@ -24,6 +24,15 @@ namespace VALLATRO.Potion
             return true;
         }
 
+        /// <summary>
+        /// Clears one belt position and its hotbar slot; a like potion in another position stays.
+        /// </summary>
+        public void Remove(int slotNumber)
+        {
+            _potions[slotNumber] = null;
+            InventoryHotbar.Instance.ClearSlot(slotNumber);
+        }
+
         public override void Remove(SO_ItemData itemData)
         {
             // Clears every slot that holds this item, not only the first, and its hotbar slot.
