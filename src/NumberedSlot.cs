@@ -31,7 +31,7 @@ namespace VALLATRO
             
             // Stackability must differ from _isSpecial: special slots take only non-stackable
             // items, regular slots only stackable ones.
-            if (_draggableItem.ItemData.IsItemStackable == _isSpecial) return;
+            if (_draggableItem != null && _draggableItem.ItemData.IsItemStackable == _isSpecial) return;
         
             if (_itemInSlot == null)
             {
