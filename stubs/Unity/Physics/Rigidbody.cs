@@ -3,12 +3,8 @@ namespace UnityEngine
 {
     public enum ForceMode
     {
-        /// <summary>A continuous force: velocity += force / mass × step.</summary>
+        /// <summary>A continuous force on a body of mass 1: velocity += force × step.</summary>
         Force = 0,
-        /// <summary>A continuous acceleration: velocity += acceleration × step.</summary>
-        Acceleration = 5,
-        /// <summary>An instant impulse: velocity += impulse / mass.</summary>
-        Impulse = 1,
         /// <summary>An instant change: velocity += change.</summary>
         VelocityChange = 2,
     }
@@ -17,7 +13,6 @@ namespace UnityEngine
     {
         private Vector3 m_Velocity;
         private bool m_IsKinematic;
-        private float m_Mass = 1f;
         private float m_Drag;
 
         // What AddForce and MovePosition left for the next physics step.
@@ -33,8 +28,6 @@ namespace UnityEngine
         /// <summary>A kinematic body is not moved by velocity or forces, only by MovePosition and its transform.</summary>
         public bool isKinematic { get => m_IsKinematic; set => m_IsKinematic = value; }
 
-        public float mass { get => m_Mass; set => m_Mass = value > 1e-7f ? value : 1e-7f; }
-
         /// <summary>Linear damping: each step the velocity is multiplied by max(0, 1 − drag × step).</summary>
         public float drag { get => m_Drag; set => m_Drag = value < 0f ? 0f : value; }
 
@@ -44,9 +37,7 @@ namespace UnityEngine
             if (m_IsKinematic || !gameObject.activeInHierarchy) return;
             switch (mode)
             {
-                case ForceMode.Force: m_Acceleration += force / m_Mass; break;
-                case ForceMode.Acceleration: m_Acceleration += force; break;
-                case ForceMode.Impulse: m_VelocityChange += force / m_Mass; break;
+                case ForceMode.Force: m_Acceleration += force; break;
                 case ForceMode.VelocityChange: m_VelocityChange += force; break;
             }
         }
