@@ -55,7 +55,7 @@ namespace VALLATRO.Dungeon
             return GetEnumerator();
         }
 
-        public T this[int count] { get => _waypoints[count]; set => _waypoints[count] = value; }
+        public T this[int index] { get => _waypoints[index]; set => _waypoints[index] = value; }
         public int Count => _waypoints.Count;
     }
 }
