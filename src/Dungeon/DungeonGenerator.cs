@@ -134,13 +134,13 @@ namespace VALLATRO.Dungeon
             SetEndRoom(_dungeonLevel.DungeonGrid.GetWorldPosition3D(_dungeonWidth - 1, _dungeonHeight - 1));
         }
 
-        private void GenerateGrid(DungeonLevel _dungeonLevel, int gridWidth, int gridHeight)
+        private void GenerateGrid(DungeonLevel dungeonLevel, int gridWidth, int gridHeight)
         {
-            _dungeonLevel.DungeonGrid = new CustomGrid<GridNode>(gridWidth, gridHeight, _roomSize, _roomPadding, transform.position);
+            dungeonLevel.DungeonGrid = new CustomGrid<GridNode>(gridWidth, gridHeight, _roomSize, _roomPadding, transform.position);
             // The centre cell and its neighbours form the sub-grid that gets the Graveyard biome;
             // on a 10 by 10 grid the centre is (5,5).
             Vector2Int centralGridCell = new Vector2Int(gridWidth / 2, gridHeight / 2);
-            _subGridCoordinates = _dungeonLevel.DungeonGrid.GetAdjacentCellsAsCoords(centralGridCell);
+            _subGridCoordinates = dungeonLevel.DungeonGrid.GetAdjacentCellsAsCoords(centralGridCell);
             _subGridCoordinates.Add(centralGridCell);
         }
 
