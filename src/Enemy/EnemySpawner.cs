@@ -91,11 +91,11 @@ namespace VALLATRO.Enemy
                 {
                     // The enemy is parented to the spawner, so it moves with the spawner and is
                     // destroyed along with it.
-                    var tmp = Instantiate(enemyPrefab, spawnLocation, Quaternion.identity, transform);
-                    _spawnedEnemies.Add(tmp);
+                    var spawnedEnemy = Instantiate(enemyPrefab, spawnLocation, Quaternion.identity, transform);
+                    _spawnedEnemies.Add(spawnedEnemy);
                     // This back-reference is how the enemy reports its death through
                     // RemoveEnemyFromList.
-                    tmp.EnemySpawner = this;
+                    spawnedEnemy.EnemySpawner = this;
                     return;
                 }
             }
