@@ -54,9 +54,9 @@ namespace VALLATRO.Enemy
                 {
                     // Passing true keeps the prefab's world position when it is parented under the
                     // holder.
-                    GameObject obj = Instantiate(pool.Prefab, _gameObjectsEmpty.transform, true);
-                    obj.SetActive(false);
-                    poolQueue.Enqueue(obj);
+                    GameObject pooledObject = Instantiate(pool.Prefab, _gameObjectsEmpty.transform, true);
+                    pooledObject.SetActive(false);
+                    poolQueue.Enqueue(pooledObject);
                 }
 
                 _poolDictionary.Add(pool.Tag, poolQueue);
