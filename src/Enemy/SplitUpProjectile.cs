@@ -53,14 +53,14 @@ namespace VALLATRO.Enemy
 
         private void SpitUpProjectile()
         {
-           int rotationSpeed = 30;
+           int angleStep = 30;
            float angle = 0;
 
            // Angles run 0, 30, ..., 330, which gives 12 spawns, one for each direction.
            while (angle < 360)
            {
                scriptableObjectObjectPool.SpawnFromPool(projectileType, gameObject.transform.position, new Vector3(0, angle, 0));
-               angle = angle + rotationSpeed;
+               angle = angle + angleStep;
            }
            gameObject.SetActive(false);
         }
