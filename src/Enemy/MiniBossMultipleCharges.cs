@@ -24,7 +24,7 @@ namespace VALLATRO.Enemy
         private bool _inAttack;
 
         private Rigidbody _rb;
-        private NavMeshAgent _navMeshManager;
+        private NavMeshAgent _navMeshAgent;
 
         private float _chargeCurrentEnd;
         private float _chargeNextStart;
@@ -58,7 +58,7 @@ namespace VALLATRO.Enemy
             _timeBetweenConsecutiveCharges = statsEnemy.TimeBetweenConsecutiveCharges;
             _consecutiveChargesAmount = statsEnemy.ConsecutiveChargesAmount;
 
-            _navMeshManager = _enemyGameObject.GetComponent<NavMeshAgent>();
+            _navMeshAgent = _enemyGameObject.GetComponent<NavMeshAgent>();
             _rb = _enemyGameObject.GetComponent<Rigidbody>();
             
             _meleeColliders = enemyGameObject.GetComponent<MeleeAttackParts>().AttackColliders();
@@ -74,7 +74,7 @@ namespace VALLATRO.Enemy
                 meleeCollider.enabled = true;
             }
             
-            _navMeshManager.enabled = true;
+            _navMeshAgent.enabled = true;
         }
 
         public override void OnUpdate()
@@ -128,7 +128,7 @@ namespace VALLATRO.Enemy
                 meleeCollider.enabled = false;
             }
             
-            _navMeshManager.enabled = false;
+            _navMeshAgent.enabled = false;
         }
         
         public override void StartAnimationEvent()
