@@ -8,12 +8,12 @@ namespace VALLATRO
         [SerializeField] private AudioClip _deathSound;
         [SerializeField] private AudioClip _hitSound;
 
-        private AudioSource _fsSource;
+        private AudioSource _audioSource;
 
         void Start()
         {
             // Expects an AudioSource on the same object.
-            _fsSource = GetComponent<AudioSource>();
+            _audioSource = GetComponent<AudioSource>();
         }
 
         void Update()
@@ -26,20 +26,20 @@ namespace VALLATRO
         /// </summary>
         public void PlayAttackSound()
         {
-            _fsSource.clip = _attackSound;
+            _audioSource.clip = _attackSound;
             // Volume is randomized between 0.2 and 0.5 and pitch between 0.8 and 1.2 on each play,
             // so repeated sounds vary.
-            _fsSource.volume = Random.Range(0.2f, 0.5f);
-            _fsSource.pitch = Random.Range(0.8f, 1.2f);
-            _fsSource.Play();
+            _audioSource.volume = Random.Range(0.2f, 0.5f);
+            _audioSource.pitch = Random.Range(0.8f, 1.2f);
+            _audioSource.Play();
         }
 
         public void PlayDeathSound()
         {
-            _fsSource.clip = _deathSound;
-            _fsSource.volume = Random.Range(0.2f, 0.5f);
-            _fsSource.pitch = Random.Range(0.8f, 1.2f);
-            _fsSource.Play();
+            _audioSource.clip = _deathSound;
+            _audioSource.volume = Random.Range(0.2f, 0.5f);
+            _audioSource.pitch = Random.Range(0.8f, 1.2f);
+            _audioSource.Play();
         }
     }
 }
