@@ -136,8 +136,8 @@ namespace VALLATRO.Enemy
         {
             // The int overload of Random.Range excludes the upper bound, so this gives 1 to
             // _items.Count drops, taken from the front of the list in order.
-            int items = Random.Range(1, _items.Count + 1);
-            for (int i = 0; i < items; i++)
+            int dropCount = Random.Range(1, _items.Count + 1);
+            for (int i = 0; i < dropCount; i++)
             {
                 var position = new Vector3(0,0,0);
                 // A zero vector means "no spot yet". The loop tries up to 100 spots for one with no
