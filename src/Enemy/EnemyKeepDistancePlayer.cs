@@ -127,12 +127,12 @@ namespace VALLATRO.Enemy
         }
 
         /// <summary>
-        /// The extra offset b is added to the distance before comparing, which shrinks the
-        /// effective range by b.
+        /// The extra offset extraDistance is added to the distance before comparing, which shrinks the
+        /// effective range by extraDistance.
         /// </summary>
-        private bool IsInRange(Vector3 distanceToCheckFrom, Vector3 distanceToCheckTo, float b = 0f)
+        private bool IsInRange(Vector3 fromPosition, Vector3 toPosition, float extraDistance = 0f)
         {
-            return Vector3.Distance(distanceToCheckFrom, distanceToCheckTo) + b <= RunFromPlayerRange;
+            return Vector3.Distance(fromPosition, toPosition) + extraDistance <= RunFromPlayerRange;
         }
 
         /// <summary>
