@@ -96,20 +96,20 @@ namespace VALLATRO.Enemy
     
                             _enemyAnimator.ResetTrigger(Attack);
     
-                            var localRotation = _enemyTransform.rotation;
+                            var currentRotation = _enemyTransform.rotation;
                             var newRotation = Quaternion.LookRotation(_playerTransform.position - _enemyTransform.position);
                             
                             // The Slerp factor is RotationSpeed times deltaTime, for example 5
                             // times 0.02 gives 0.1 per frame, so turning slows as the angle
                             // shrinks.
-                            _enemyTransform.rotation= Quaternion.Slerp(localRotation, newRotation, _rotationSpeed * Time.deltaTime);
+                            _enemyTransform.rotation= Quaternion.Slerp(currentRotation, newRotation, _rotationSpeed * Time.deltaTime);
                         }
                         else
                         {
                             _enemyAnimator.ResetTrigger(Attack);
-                            var localRotation = _enemyTransform.rotation;
+                            var currentRotation = _enemyTransform.rotation;
                             var newRotation = Quaternion.LookRotation(_playerTransform.position - _enemyTransform.position);
-                            _enemyTransform.rotation= Quaternion.Slerp(localRotation, newRotation, _rotationSpeed * Time.deltaTime);
+                            _enemyTransform.rotation= Quaternion.Slerp(currentRotation, newRotation, _rotationSpeed * Time.deltaTime);
                         }
                     }
                     else

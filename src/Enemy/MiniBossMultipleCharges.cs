@@ -107,9 +107,9 @@ namespace VALLATRO.Enemy
                     // deltaTime per frame.
                     if (_chargeCurrentEnd < Time.time && _chargeNextStart > Time.time)
                     {
-                        var localRotation = _enemyTransform.rotation;
+                        var currentRotation = _enemyTransform.rotation;
                         var newRotation = Quaternion.LookRotation(_playerTransform.position - _enemyTransform.position);
-                        _enemyTransform.rotation= Quaternion.Slerp(localRotation, newRotation, 5 * Time.deltaTime);
+                        _enemyTransform.rotation= Quaternion.Slerp(currentRotation, newRotation, 5 * Time.deltaTime);
                     }
                     
                 }

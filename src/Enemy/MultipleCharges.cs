@@ -92,9 +92,9 @@ namespace VALLATRO.Enemy
                     // charge.
                     if (!_inAttack)
                     {
-                        var localRotation = _enemyTransform.rotation;
+                        var currentRotation = _enemyTransform.rotation;
                         var newRotation = Quaternion.LookRotation(_playerTransform.position - _enemyTransform.position);
-                        _enemyTransform.rotation= Quaternion.Slerp(localRotation, newRotation, 5 * Time.deltaTime);
+                        _enemyTransform.rotation= Quaternion.Slerp(currentRotation, newRotation, 5 * Time.deltaTime);
                     }
                 }
                 else
