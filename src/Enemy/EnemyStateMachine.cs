@@ -25,7 +25,7 @@ namespace VALLATRO.Enemy
         private EnemyAttackSOBase _enemyAttackSoBaseInstance;
         private EnemyDeathSOBase _enemyDeathSoBaseInstance;
         private EnemySpawnSOBase _enemySpawnSoBaseInstance;
-        private EnemyReactSOBase _enemyReactSoBase;
+        private EnemyReactSOBase _enemyReactSoBaseInstance;
 
         private EnemyState _currentState;
 
@@ -42,7 +42,7 @@ namespace VALLATRO.Enemy
             _enemyAttackSoBaseInstance = Instantiate(enemyAttackSoBase);
             _enemyDeathSoBaseInstance = Instantiate(enemyDeathSoBase);
             _enemySpawnSoBaseInstance = Instantiate(enemySpawnSoBase);
-            _enemyReactSoBase = Instantiate(enemyReactSoBase);
+            _enemyReactSoBaseInstance = Instantiate(enemyReactSoBase);
         }
 
         private void Start()
@@ -53,7 +53,7 @@ namespace VALLATRO.Enemy
             _enemyAttackSoBaseInstance.Initialize(gameObject, this, enemyAnimator, _player, statsEnemy, _enemyMoveSoBaseInstance);
             _enemyDeathSoBaseInstance.Initialize(gameObject, this, enemyAnimator, _player, statsEnemy, enemyVFXController);
             _enemySpawnSoBaseInstance.Initialize(this, _enemyMoveSoBaseInstance);
-            _enemyReactSoBase.Initialize(gameObject, this, enemyAnimator, _player, statsEnemy, _enemyAttackSoBaseInstance, _enemyMoveSoBaseInstance);
+            _enemyReactSoBaseInstance.Initialize(gameObject, this, enemyAnimator, _player, statsEnemy, _enemyAttackSoBaseInstance, _enemyMoveSoBaseInstance);
             
             StartState(_enemySpawnSoBaseInstance);
         }
@@ -87,7 +87,7 @@ namespace VALLATRO.Enemy
             if (!_dead)
             {
                 _currentState.ExitState();
-                _currentState = _enemyReactSoBase;
+                _currentState = _enemyReactSoBaseInstance;
                 _currentState.EnterState();
             }
         }
