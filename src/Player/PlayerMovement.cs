@@ -247,13 +247,13 @@ namespace VALLATRO.Player
         /// Positive when end lies nearer the player than start, else negative, so the box search
         /// runs only when stepping back toward the player.
         /// </summary>
-        private float SpaceBetween(Vector3 end, Vector3 start)
+        private float SpaceBetween(Vector3 start, Vector3 end)
         {
-            float distanceEndPoint = Vector3.Distance(end, _transform.position);
-            float distanceStartPoint = Vector3.Distance(_transform.position, start);
+            float distanceStartPoint = Vector3.Distance(start, _transform.position);
+            float distanceEndPoint = Vector3.Distance(_transform.position, end);
 
-            bool isEndPointCloser = distanceEndPoint > distanceStartPoint;
-            float distanceBetweenPoints = Vector3.Distance(end, start);
+            bool isEndPointCloser = distanceStartPoint > distanceEndPoint;
+            float distanceBetweenPoints = Vector3.Distance(start, end);
 
             return isEndPointCloser ? distanceBetweenPoints : -distanceBetweenPoints;
         }
