@@ -73,7 +73,7 @@ namespace VALLATRO.Player
                 // Each frame's share of the full bar, e.g. 0.02 s / 10 s × 100 = 0.2 per frame, so
                 // the total over the burst sums to UltimateMaxValue.
                 var newultimatevalue = (Time.deltaTime / _playerStatsManager.BurstDurationFire) * _playerStatsManager.UltimateMaxValue;
-                _playerCombatHandler.SetCurrentUltimateValue(newultimatevalue);
+                _playerCombatHandler.ReduceUltimateValue(newultimatevalue);
             }
             else
             {
@@ -168,7 +168,7 @@ namespace VALLATRO.Player
                 // The same per-frame share of the ultimate bar as the fire ultimate, e.g. 0.02 s /
                 // 5 s × 100 = 0.4.
                 var newultimatevalue = (Time.deltaTime / _playerStatsManager.BurstDurationWater) * _playerStatsManager.UltimateMaxValue;
-                _playerCombatHandler.SetCurrentUltimateValue(newultimatevalue);
+                _playerCombatHandler.ReduceUltimateValue(newultimatevalue);
 
                 // Each pulse enables the trigger, resizes it and replays the effect; disabling it
                 // again lets enemies inside trigger OnTriggerEnter on the next pulse.

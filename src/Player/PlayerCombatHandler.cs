@@ -179,9 +179,9 @@ namespace VALLATRO.Player
             return _playerStatsManager.CurrentHealth;
         }
         /// <summary>
-        /// Despite its name this subtracts value from the charge, clamped at zero.
+        /// Subtracts value from the charge, clamped at zero.
         /// </summary>
-        public void SetCurrentUltimateValue(float value)
+        public void ReduceUltimateValue(float value)
         {
             _currentUltimateValue -= value;
             _currentUltimateValue = Mathf.Clamp(_currentUltimateValue, 0, _playerStatsManager.UltimateMaxValue);
