@@ -148,7 +148,7 @@ namespace VALLATRO.Player
                 }
             }
         }
-        public void SetUltimateValue(float damage)
+        public void AddUltimateValue(float damage)
         {
             // Charge is frozen while full or while the ultimate runs; the clamp stops overshoot,
             // e.g. 90 + 25 with a max of 100 gives 100.
