@@ -72,8 +72,7 @@ namespace VALLATRO.Player
                 _passedTime += Time.deltaTime;
                 // Each frame's share of the full bar, e.g. 0.02 s / 10 s × 100 = 0.2 per frame, so
                 // the total over the burst sums to UltimateMaxValue.
-                var newultimatevalue = (Time.deltaTime / _playerStatsManager.BurstDurationFire) * _playerStatsManager.UltimateMaxValue;
-                _playerCombatHandler.ReduceUltimateValue(newultimatevalue);
+                _playerCombatHandler.ReduceUltimateValue((Time.deltaTime / _playerStatsManager.BurstDurationFire) * _playerStatsManager.UltimateMaxValue);
             }
             else
             {
@@ -167,8 +166,7 @@ namespace VALLATRO.Player
 
                 // The same per-frame share of the ultimate bar as the fire ultimate, e.g. 0.02 s /
                 // 5 s × 100 = 0.4.
-                var newultimatevalue = (Time.deltaTime / _playerStatsManager.BurstDurationWater) * _playerStatsManager.UltimateMaxValue;
-                _playerCombatHandler.ReduceUltimateValue(newultimatevalue);
+                _playerCombatHandler.ReduceUltimateValue((Time.deltaTime / _playerStatsManager.BurstDurationWater) * _playerStatsManager.UltimateMaxValue);
 
                 // Each pulse enables the trigger, resizes it and replays the effect; disabling it
                 // again lets enemies inside trigger OnTriggerEnter on the next pulse.
