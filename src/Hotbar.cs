@@ -11,10 +11,10 @@ namespace VALLATRO
     /// </summary>
     public class Hotbar : MonoBehaviour
     {
-        private bool _isSlot1;
-        private bool _isSlot2;
-        private bool _isSlot3;
-        private bool _isSlot4;
+        private bool _isSlot1Used;
+        private bool _isSlot2Used;
+        private bool _isSlot3Used;
+        private bool _isSlot4Used;
 
         [SerializeField] private Image[] _slots = new Image[4];
 
@@ -41,7 +41,7 @@ namespace VALLATRO
             // the slot again.
             if (context.performed) 
             {
-                if (_isSlot1 == false) 
+                if (_isSlot1Used == false) 
                 {
                     // Passes whatever ClearSlot returns to PotionConsumed, then hides the slot
                     // icon.
@@ -49,7 +49,7 @@ namespace VALLATRO
                     _slots[0].enabled=false;
                     // Once set, this flag blocks the slot until a new Hotbar is created, for
                     // example when the scene reloads.
-                    _isSlot1 = true;
+                    _isSlot1Used = true;
                     DebugLogger.Log("Slot1");
                 }
             }
@@ -59,11 +59,11 @@ namespace VALLATRO
 
             if (context.performed)
             {
-                if (_isSlot2 == false)
+                if (_isSlot2Used == false)
                 {
                     Potion.Potion.PotionConsumed.Invoke(InventoryHotbar.Instance.ClearSlot(1));
                     _slots[1].enabled = false;
-                    _isSlot2 = true;
+                    _isSlot2Used = true;
                     DebugLogger.Log("Slot2");
                 }
             }
@@ -73,11 +73,11 @@ namespace VALLATRO
 
             if (context.performed)
             {
-                if (_isSlot3 == false)
+                if (_isSlot3Used == false)
                 {
                     Potion.Potion.PotionConsumed.Invoke(InventoryHotbar.Instance.ClearSlot(2));
                     _slots[2].enabled = false;
-                    _isSlot3 = true;
+                    _isSlot3Used = true;
                     DebugLogger.Log("Slot3");
                 }
             }
@@ -87,11 +87,11 @@ namespace VALLATRO
 
             if (context.performed)
             {
-                if (_isSlot4 == false)
+                if (_isSlot4Used == false)
                 {
                     Potion.Potion.PotionConsumed.Invoke(InventoryHotbar.Instance.ClearSlot(3));
                     _slots[3].enabled = false;
-                    _isSlot4 = true;
+                    _isSlot4Used = true;
                     DebugLogger.Log("Slot4");
                 }
             }
