@@ -17,10 +17,10 @@ namespace VALLATRO.Player
         /// </summary>
         private void OnTriggerEnter(Collider other)
         {
-            var component = other.GetComponent<IDamageable>();
-            if (component != null && component.GetCurrentHealth() > 0)
+            var damageable = other.GetComponent<IDamageable>();
+            if (damageable != null && damageable.GetCurrentHealth() > 0)
             {
-                component.ApplyDamage(_playerStatsManager.BurstWaterDamagePerIntervall);
+                damageable.ApplyDamage(_playerStatsManager.BurstWaterDamagePerIntervall);
                 // Heals by the configured damage amount, not by the damage actually dealt.
                 Singleton<PlayerCombatHandler>.Instance.HealPlayer(_playerStatsManager.BurstWaterDamagePerIntervall);
             }
