@@ -37,9 +37,9 @@ namespace VALLATRO.UI
             }
         }
 
-        public void SetElement(string var)
+        public void SetElement(string element)
         {
-            switch (var)
+            switch (element)
             {
                 // Only lower-case "water" or "fire" are accepted; other strings are ignored.
                 case "water":
@@ -53,9 +53,9 @@ namespace VALLATRO.UI
             }
         }
 
-        public void SetUltimate(string var)
+        public void SetUltimate(string element)
         {
-            switch (var)
+            switch (element)
             {
                 // Same keys as SetElement, but this sets the ultimate element instead.
                 case "water":
