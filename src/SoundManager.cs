@@ -84,11 +84,11 @@ namespace VALLATRO
         /// </summary>
         private System.Collections.IEnumerator FadeOut(float seconds)
         {
-            float startTime = 0f;
-            while (startTime < seconds)
+            float elapsedTime = 0f;
+            while (elapsedTime < seconds)
             {
-                startTime += Time.deltaTime;
-                _musicSource.volume = Mathf.Lerp(1f, 0f, startTime / seconds);
+                elapsedTime += Time.deltaTime;
+                _musicSource.volume = Mathf.Lerp(1f, 0f, elapsedTime / seconds);
                 yield return null;
             }
 
@@ -98,11 +98,11 @@ namespace VALLATRO
 
         private System.Collections.IEnumerator FadeIn(float seconds)
         {
-            float startTime = 0f;
-            while (startTime < seconds)
+            float elapsedTime = 0f;
+            while (elapsedTime < seconds)
             {
-                startTime += Time.deltaTime;
-                _musicSource.volume = Mathf.Lerp(0f, 1f, startTime / seconds);
+                elapsedTime += Time.deltaTime;
+                _musicSource.volume = Mathf.Lerp(0f, 1f, elapsedTime / seconds);
                 yield return null;
             }
 
