@@ -30,8 +30,8 @@ namespace VALLATRO.Potion.Crafting
                 {
                     CraftingInventorySlot currentSlot = (CraftingInventorySlot)_slots[i];
 
-                    GameObject currentItemPrefab = Instantiate(_itemData[i].UIprefab, currentSlot.transform);
-                    DraggableItem currentItem = currentItemPrefab.GetComponent<DraggableItem>();
+                    GameObject currentItemObject = Instantiate(_itemData[i].UIprefab, currentSlot.transform);
+                    DraggableItem currentItem = currentItemObject.GetComponent<DraggableItem>();
                     currentSlot.SetupSlot(currentItem);
                     currentItem.TopMostTransform = _parentSegment;
                 }
