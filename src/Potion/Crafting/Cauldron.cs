@@ -157,17 +157,17 @@ namespace VALLATRO.Potion.Crafting
             List<ItemDataType> tempList = tempItemTypes.ToList();
 
             _potentialRecipe = null;
-            foreach (var item in _potionRecipes)
+            foreach (var recipe in _potionRecipes)
             {
                 // Each recipe is counted afresh against all the ingredients.
                 tempValidCategoryMatches = 0;
                 tempList = tempItemTypes.ToList();
-                for (int i = 0; i < item.RequiredCategories.Length; i++)
+                for (int i = 0; i < recipe.RequiredCategories.Length; i++)
                 {
-                    if (tempList.Contains(item.RequiredCategories[i]))
+                    if (tempList.Contains(recipe.RequiredCategories[i]))
                     {
                         tempValidCategoryMatches++;
-                        tempList.Remove(item.RequiredCategories[i]);
+                        tempList.Remove(recipe.RequiredCategories[i]);
                     }
                     else
                     {
@@ -176,9 +176,9 @@ namespace VALLATRO.Potion.Crafting
                     }
                 }
 
-                if (tempValidCategoryMatches == item.RequiredCategories.Length && tempValidCategoryMatches > tempMostCategoryMatches)
+                if (tempValidCategoryMatches == recipe.RequiredCategories.Length && tempValidCategoryMatches > tempMostCategoryMatches)
                 {
-                    _potentialRecipe = item;
+                    _potentialRecipe = recipe;
                     tempMostCategoryMatches = tempValidCategoryMatches;
                 }
             }
