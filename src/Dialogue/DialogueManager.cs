@@ -24,7 +24,7 @@ namespace VALLATRO.Dialogue
         #endregion
 
         #region Public Methods
-        public void StartDialogueFromLine(SO_DialogueLine _firstLine)
+        public void StartDialogueFromLine(SO_DialogueLine firstLine)
         {
             TimeManager.Instance.StopTime();
 
@@ -33,7 +33,7 @@ namespace VALLATRO.Dialogue
             _dialogue = Instantiate(Resources.Load("Dialogue") as GameObject, transform);
             _dialogueUI = _dialogue.GetComponent<DialogueUI>();
 
-            _currentMessage = _firstLine;
+            _currentMessage = firstLine;
             DisplayDialogue();
 
             // Raised after the first line is shown; an empty chain has already raised
