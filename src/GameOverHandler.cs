@@ -8,8 +8,7 @@ public class GameOverHandler : Singleton<GameOverHandler>
     public void GameOver(string deathMessage)
     {
         // Needs a prefab named GameOver under a Resources folder with a GameOverUI component.
-        var pref = Resources.Load("GameOver") as GameObject;
-        var gui = Instantiate(pref, this.transform);
+        var gui = Instantiate(Resources.Load("GameOver") as GameObject, this.transform);
         var component = gui.GetComponent<GameOverUI>();
         component.DeathMessageText.text = deathMessage;
         StartCoroutine(component.GameOverFade());
