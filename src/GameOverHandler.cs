@@ -9,9 +9,9 @@ public class GameOverHandler : Singleton<GameOverHandler>
     {
         // Needs a prefab named GameOver under a Resources folder with a GameOverUI component.
         var gui = Instantiate(Resources.Load("GameOver") as GameObject, this.transform);
-        var component = gui.GetComponent<GameOverUI>();
-        component.DeathMessageText.text = deathMessage;
-        StartCoroutine(component.GameOverFade());
+        var gameOverUI = gui.GetComponent<GameOverUI>();
+        gameOverUI.DeathMessageText.text = deathMessage;
+        StartCoroutine(gameOverUI.GameOverFade());
         var canvasManager = Object.FindObjectOfType<CanvasManager>();
         if (canvasManager != null)
         {
