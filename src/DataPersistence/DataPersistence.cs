@@ -82,12 +82,12 @@ namespace VALLATRO.DataPersistence
 
         public static void RestoreBackup()
         {
-            string sourcePath = Path.Combine(Application.persistentDataPath, SaveFileName);
-            string destPath = Path.Combine(Application.persistentDataPath, BackupFileName);
+            string savePath = Path.Combine(Application.persistentDataPath, SaveFileName);
+            string backupPath = Path.Combine(Application.persistentDataPath, BackupFileName);
 
             try
             {
-                File.Copy(destPath, sourcePath, true);
+                File.Copy(backupPath, savePath, true);
                 // Loads right after the copy so the restored data is applied to the game.
                 LoadGame();
             }
