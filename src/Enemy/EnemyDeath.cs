@@ -60,7 +60,7 @@ namespace VALLATRO.Enemy
             _enemyVFXController.EnableDespawnVFX();
             _enemy.OnDeath();
             _death = true;
-            _deathDestroyTime = Time.time + (float)0.5;
+            _deathDestroyTime = Time.time + 0.5f;
         }
     }
 }
