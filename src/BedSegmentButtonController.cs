@@ -57,7 +57,7 @@ namespace VALLATRO
 
         private void OnSleepButton()
         {
-            var potionSubmissions = Singleton<PotionSubmissionManager>.Instance.PotionSubmissions;
+            var potionSubmissions = PotionSubmissionManager.Instance.PotionSubmissions;
             // A single unsubmitted order opens the confirmation window instead of sleeping. An
             // empty list counts as all submitted.
             foreach (var potionSubmission in potionSubmissions)
@@ -68,7 +68,7 @@ namespace VALLATRO
                     return;
                 }
             }
-            Singleton<DialogueManager>.Instance.StartDialogueFromList(_successDialogues);
+            DialogueManager.Instance.StartDialogueFromList(_successDialogues);
             _canvas.enabled = false;
             // The handler is subscribed after the dialogue starts. It removes itself when called,
             // so each sleep fires it once.
@@ -79,7 +79,7 @@ namespace VALLATRO
         {
             _conformationWindow.enabled = false;
             _canvas.enabled = false;
-            Singleton<DialogueManager>.Instance.StartDialogueFromList(_failureDialogues);
+            DialogueManager.Instance.StartDialogueFromList(_failureDialogues);
             DialogueManager.DialogueEnded += TriggerGameOver;
         }
 
@@ -95,7 +95,7 @@ namespace VALLATRO
         private void TriggerGameOver()
         {
             DialogueManager.DialogueEnded -= TriggerGameOver;
-            Singleton<GameOverHandler>.Instance.GameOver("You didn't submit all required potions");
+            GameOverHandler.Instance.GameOver("You didn't submit all required potions");
         }
 
         private void TransitionToNextDay()
@@ -104,7 +104,7 @@ namespace VALLATRO
             // The fade is started first and runs over later frames, so EndDay runs while the
             // screen is still transparent.
             DialogueManager.DialogueEnded -= TransitionToNextDay;
-            Singleton<TimeManager>.Instance.EndDay();
+            TimeManager.Instance.EndDay();
         }
 
         /// <summary>

@@ -26,7 +26,7 @@ namespace VALLATRO
 
         private void UpdateSubmissions()
         {
-            if (Singleton<PotionSubmissionManager>.Instance.PotionSubmissions != null)
+            if (PotionSubmissionManager.Instance.PotionSubmissions != null)
             {
                 _submission1.UpdateSubmission();
                 _submission2.UpdateSubmission();

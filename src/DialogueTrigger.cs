@@ -14,7 +14,7 @@ namespace VALLATRO
             {
                 // Subscribe before starting so the end event is heard even if it fires right away.
                 DialogueManager.DialogueEnded += Resume;
-                Singleton<DialogueManager>.Instance.StartDialogueFromLine(_firstLine);
+                DialogueManager.Instance.StartDialogueFromLine(_firstLine);
             }
         }
 
@@ -23,7 +23,7 @@ namespace VALLATRO
             // Unsubscribe first so Resume runs once per dialogue. Deactivating the object makes
             // the trigger fire only once.
             DialogueManager.DialogueEnded -= Resume;
-            Singleton<TimeManager>.Instance.StartTime();
+            TimeManager.Instance.StartTime();
 
             gameObject.SetActive(false);
         }

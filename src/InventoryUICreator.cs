@@ -65,12 +65,12 @@ namespace VALLATRO
         /// </summary>
         private void OnEnable()
         {
-            Singleton<InventoryMain>.Instance.OnInventoryChanged += UpdateUI;
+            InventoryMain.Instance.OnInventoryChanged += UpdateUI;
         }
 
         private void OnDisable()
         {
-            Singleton<InventoryMain>.Instance.OnInventoryChanged -= UpdateUI;
+            InventoryMain.Instance.OnInventoryChanged -= UpdateUI;
         }
 
         public void UpdateUI()
@@ -80,8 +80,8 @@ namespace VALLATRO
             ClearUI();
 
             int i = 0;
-            DebugLogger.Log(Singleton<InventoryMain>.Instance.Inventory.Count);
-            foreach (SO_ItemData item in Singleton<InventoryMain>.Instance.Inventory)
+            DebugLogger.Log(InventoryMain.Instance.Inventory.Count);
+            foreach (SO_ItemData item in InventoryMain.Instance.Inventory)
             {
                 // Items beyond the number of slots are not shown, but they stay in the inventory.
                 if (i >= grid.Count)

@@ -14,7 +14,7 @@ namespace VALLATRO
         {
             if (other.CompareTag("Player"))
             {
-                Singleton<InventoryMain>.Instance.AddItem(_itemData);
+                InventoryMain.Instance.AddItem(_itemData);
                 Destroy(gameObject);
             }
         }

@@ -19,7 +19,7 @@ namespace VALLATRO
 
         private void Start()
         {
-            _timeManager = Singleton<TimeManager>.Instance;
+            _timeManager = TimeManager.Instance;
             popup.SetActive(false);
         }
 

@@ -67,7 +67,7 @@ namespace VALLATRO.Enemy
             _currentHealth -= damageAmount;
             // Increase Ultimate when enemy is hit. Only if enemy not dead (else, too much ultimate value)
             if(_currentHealth > 0)
-                Singleton<PlayerCombatHandler>.Instance.AddUltimateValue(damageAmount);
+                PlayerCombatHandler.Instance.AddUltimateValue(damageAmount);
             if (_currentHealth <= 0)
             {
                 enemyStateMachine.ChangeStateDeath();
@@ -80,7 +80,7 @@ namespace VALLATRO.Enemy
             
             // Increase Ultimate when enemy is hit from element attack. Only if enemy not dead (else, too much ultimate value)
             if(_currentHealth > 0)
-                Singleton<PlayerCombatHandler>.Instance.AddUltimateValue(damageAmount);
+                PlayerCombatHandler.Instance.AddUltimateValue(damageAmount);
             
             if (_currentHealth <= 0)
             {

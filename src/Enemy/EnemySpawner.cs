@@ -127,7 +127,7 @@ namespace VALLATRO.Enemy
             // of it. An areaMask of -1 allows every area.
             return UnityEngine.AI.NavMesh.SamplePosition(spawnPosition, out navMeshHit, 1f, new UnityEngine.AI.NavMeshQueryFilter()
                 {
-                    agentTypeID = Singleton<NavMeshManager>.Instance.NormalSurface.agentTypeID,
+                    agentTypeID = NavMeshManager.Instance.NormalSurface.agentTypeID,
                     areaMask = -1
                 });
         }

@@ -15,7 +15,7 @@ namespace VALLATRO.Enemy
            if (other.gameObject.tag == "Player")
            {
                miniBoss.SetActive(true);
-               Singleton<SoundManager>.Instance.PlayBossTheme();
+               SoundManager.Instance.PlayBossTheme();
                Destroy(gameObject);
            }
        }

@@ -184,7 +184,7 @@ namespace VALLATRO.Player
         {
             _animator = animator;
             _actionhandler = actionHandler;
-            _playerStatsManager = Singleton<PlayerCombatHandler>.Instance.GetPlayerStatsManager();
+            _playerStatsManager = PlayerCombatHandler.Instance.GetPlayerStatsManager();
         }
 
         public override void OnStart()

@@ -59,20 +59,20 @@ namespace VALLATRO.Player
 
         public void ActivateRangeBasicAttack_1()
         {
-            Singleton<PlayerCombatHandler>.Instance.ActivateRangeBasicAttack_1();
+            PlayerCombatHandler.Instance.ActivateRangeBasicAttack_1();
         }
         public void ActivateRangeBasicAttack_2()
         {
-            Singleton<PlayerCombatHandler>.Instance.ActivateRangeBasicAttack_2();
+            PlayerCombatHandler.Instance.ActivateRangeBasicAttack_2();
         }
         public void ActivateRangeBasicAttack_3()
         {
-            Singleton<PlayerCombatHandler>.Instance.ActivateRangeBasicAttack_3();
+            PlayerCombatHandler.Instance.ActivateRangeBasicAttack_3();
         }
 
         public void ActivateSpecialAttack2_Wall()
         {
-            Singleton<PlayerCombatHandler>.Instance.Activate_SpecialAttack2_Wall();
+            PlayerCombatHandler.Instance.Activate_SpecialAttack2_Wall();
         }
 
         /// <summary>
@@ -110,12 +110,12 @@ namespace VALLATRO.Player
         /// </summary>
         public void SetPlayerIsNotDamagable()
         {
-            Singleton<PlayerCombatHandler>.Instance.SetInvulnerable(true);
+            PlayerCombatHandler.Instance.SetInvulnerable(true);
         }
 
         public void SetPlayerIsDamagable()
         {
-            Singleton<PlayerCombatHandler>.Instance.SetInvulnerable(false);
+            PlayerCombatHandler.Instance.SetInvulnerable(false);
         }
 
         public void PlayFootStepSound()
@@ -125,17 +125,17 @@ namespace VALLATRO.Player
 
         public void ActivateBasicAttack1VFX()
         {
-            Singleton<VFXHandler>.Instance.SetBasicAttack1VFX(true);
+            VFXHandler.Instance.SetBasicAttack1VFX(true);
         }
 
         public void ActivateBasicAttack2VFX()
         {
-            Singleton<VFXHandler>.Instance.SetBasicAttack2VFX(true);
+            VFXHandler.Instance.SetBasicAttack2VFX(true);
         }
 
         public void StartBasicAttack3()
         {
-            Singleton<VFXHandler>.Instance.StartBasicAttack3();
+            VFXHandler.Instance.StartBasicAttack3();
         }
     }
 }

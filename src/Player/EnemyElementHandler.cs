@@ -18,7 +18,7 @@ namespace VALLATRO.Player
         {
             _enemy = GetComponent<IDamageable>();
             // Needs the PlayerCombatHandler singleton to exist before this enemy's Awake runs.
-            _playerStatsManager = Singleton<PlayerCombatHandler>.Instance.GetPlayerStatsManager();
+            _playerStatsManager = PlayerCombatHandler.Instance.GetPlayerStatsManager();
             SetupElements();
         }
 

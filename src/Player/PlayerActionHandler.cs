@@ -76,7 +76,7 @@ namespace VALLATRO.Player
                 TransitionToAction(ActionType.Walk);
                 return true;
             }
-            if (InputBuffer.IsInputBuffered(ActionType.Dash) && !DontDestroyOnLoadSingleton<CooldownHandler>.Instance.IsOnCooldown(ActionType.Dash))
+            if (InputBuffer.IsInputBuffered(ActionType.Dash) && !CooldownHandler.Instance.IsOnCooldown(ActionType.Dash))
             {
                 TransitionToAction(ActionType.Dash);
                 return true;
@@ -102,7 +102,7 @@ namespace VALLATRO.Player
                 TransitionToAction(ActionType.Combat);
                 return true;
             }
-            if (InputBuffer.IsInputBuffered(ActionType.Dash) && !DontDestroyOnLoadSingleton<CooldownHandler>.Instance.IsOnCooldown(ActionType.Dash))
+            if (InputBuffer.IsInputBuffered(ActionType.Dash) && !CooldownHandler.Instance.IsOnCooldown(ActionType.Dash))
             {
                 TransitionToAction(ActionType.Dash);
                 return true;
@@ -161,7 +161,7 @@ namespace VALLATRO.Player
                 return true;
             }
 
-            if (InputBuffer.IsInputBuffered(ActionType.Dash) && !DontDestroyOnLoadSingleton<CooldownHandler>.Instance.IsOnCooldown(ActionType.Dash))
+            if (InputBuffer.IsInputBuffered(ActionType.Dash) && !CooldownHandler.Instance.IsOnCooldown(ActionType.Dash))
             {
                 TransitionToAction(ActionType.Dash);
                 return true;
@@ -189,7 +189,7 @@ namespace VALLATRO.Player
                 TransitionToAction(ActionType.Combat3);
                 return true;
             }
-            if (InputBuffer.IsInputBuffered(ActionType.Dash) && !DontDestroyOnLoadSingleton<CooldownHandler>.Instance.IsOnCooldown(ActionType.Dash))
+            if (InputBuffer.IsInputBuffered(ActionType.Dash) && !CooldownHandler.Instance.IsOnCooldown(ActionType.Dash))
             {
                 TransitionToAction(ActionType.Dash);
                 return true;
@@ -215,7 +215,7 @@ namespace VALLATRO.Player
                 TransitionToAction(ActionType.Combat);
                 return true;
             }
-            if (InputBuffer.IsInputBuffered(ActionType.Dash) && !DontDestroyOnLoadSingleton<CooldownHandler>.Instance.IsOnCooldown(ActionType.Dash))
+            if (InputBuffer.IsInputBuffered(ActionType.Dash) && !CooldownHandler.Instance.IsOnCooldown(ActionType.Dash))
             {
                 TransitionToAction(ActionType.Dash);
                 return true;
@@ -250,7 +250,7 @@ namespace VALLATRO.Player
                 return true;
             }
             if (InputBuffer.IsInputBuffered(ActionType.Dash) && AnimationStateHandler.GetCurrentAnimationState() == AnimationState.Finished
-                && !DontDestroyOnLoadSingleton<CooldownHandler>.Instance.IsOnCooldown(ActionType.Dash))
+                && !CooldownHandler.Instance.IsOnCooldown(ActionType.Dash))
             {
                 TransitionToAction(ActionType.Dash);
                 return true;

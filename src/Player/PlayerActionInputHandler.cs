@@ -15,7 +15,7 @@ namespace VALLATRO.Player
         {
             // The cooldown is checked at press time, so a press during cooldown is dropped rather
             // than buffered.
-            if (!DontDestroyOnLoadSingleton<CooldownHandler>.Instance.IsOnCooldown(ActionType.SpecialAttack))
+            if (!CooldownHandler.Instance.IsOnCooldown(ActionType.SpecialAttack))
             {
                 InputBuffer.BufferInput(ActionType.SpecialAttack, 0.2f);
             }

@@ -169,7 +169,7 @@ namespace VALLATRO.Player
             _navMeshAgent.enabled = true;
 
             // The cooldown starts only when the dash ends, not when it begins.
-            DontDestroyOnLoadSingleton<CooldownHandler>.Instance.SetOnCooldown(ActionType.Dash, _playerStatsManager.DashCooldown);
+            CooldownHandler.Instance.SetOnCooldown(ActionType.Dash, _playerStatsManager.DashCooldown);
             return false;
         }
         private Vector3 DetermineDashPoint(RaycastHit[] hits, float dashRange)

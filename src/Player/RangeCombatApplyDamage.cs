@@ -23,7 +23,7 @@ namespace VALLATRO.Player
 		#region Unity Methods
 		void Start()
 		{
-			_playerStatsManager = Singleton<PlayerCombatHandler>.Instance.GetPlayerStatsManager();
+			_playerStatsManager = PlayerCombatHandler.Instance.GetPlayerStatsManager();
 		}
 
 		void FixedUpdate()
@@ -59,7 +59,7 @@ namespace VALLATRO.Player
 		/// </summary>
 		private void OnTriggerEnter(Collider other)
 		{
-			Singleton<PlayerCombatHandler>.Instance.ApplyDamageToEnemy(other);
+			PlayerCombatHandler.Instance.ApplyDamageToEnemy(other);
 
 			StartCoroutine(DisableProjectileAfterHit());
 		}

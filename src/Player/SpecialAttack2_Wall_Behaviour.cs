@@ -20,7 +20,7 @@ namespace VALLATRO.Player
 		void Start()
 		{
 			_animator = GetComponent<Animator>();
-			_activeDuration = Singleton<PlayerCombatHandler>.Instance.GetPlayerStatsManager().SpecialAttack2StayDuration;
+			_activeDuration = PlayerCombatHandler.Instance.GetPlayerStatsManager().SpecialAttack2StayDuration;
 		}
 
 		private void Update()

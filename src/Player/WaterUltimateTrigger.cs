@@ -22,7 +22,7 @@ namespace VALLATRO.Player
             {
                 damageable.ApplyDamage(_playerStatsManager.BurstWaterDamagePerIntervall);
                 // Heals by the configured damage amount, not by the damage actually dealt.
-                Singleton<PlayerCombatHandler>.Instance.HealPlayer(_playerStatsManager.BurstWaterDamagePerIntervall);
+                PlayerCombatHandler.Instance.HealPlayer(_playerStatsManager.BurstWaterDamagePerIntervall);
             }
         }
         #endregion

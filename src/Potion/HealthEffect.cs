@@ -14,7 +14,7 @@ namespace VALLATRO.Potion
             base.Apply(potionData, playerStatsManager);
 
             _playerStatsManager.CurrentHealth = Mathf.Clamp(_playerStatsManager.CurrentHealth + potionData.EffectValue, 0, _playerStatsManager.MaxHealth);
-            Singleton<PlayerCombatHandler>.Instance.UpdateHealthBar();
+            PlayerCombatHandler.Instance.UpdateHealthBar();
             DebugLogger.Log("Applied health potion healing");
         }
     }

@@ -30,7 +30,7 @@ namespace VALLATRO.Potion
         {
             // Replaces the previous orders completely, so earlier Submitted flags are lost.
             _potionSubmissions = new PotionSubmission[submissionAmount];
-            SO_ItemData[] potions = Singleton<InventoryMain>.Instance.GetItemsByType(ItemDataType.Potion);
+            SO_ItemData[] potions = InventoryMain.Instance.GetItemsByType(ItemDataType.Potion);
             System.Random random = new System.Random();
 
             for (int i = 0; i < _potionSubmissions.Length; i++)

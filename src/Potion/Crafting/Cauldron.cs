@@ -220,7 +220,7 @@ namespace VALLATRO.Potion.Crafting
 
             _displaySlot.ItemInSlot = potionScript;
 
-            Singleton<InventoryMain>.Instance.AddItem(potionScript.ItemData);
+            InventoryMain.Instance.AddItem(potionScript.ItemData);
 
             _displaySlot.DestroyItemOverTime();
             // Reset runs after the potion is in the inventory so the used ingredients are consumed
@@ -305,7 +305,7 @@ namespace VALLATRO.Potion.Crafting
             {
                 if (_ingredients[i] != null)
                 {
-                    Singleton<InventoryMain>.Instance.AddItem(_ingredients[i]);
+                    InventoryMain.Instance.AddItem(_ingredients[i]);
                 }
             }
             Reset();

@@ -19,7 +19,7 @@ namespace VALLATRO.Potion.Crafting
             // Refreshes quantities whenever a segment opens; UpdateItems itself checks that it is
             // this segment.
             HomeSegmentManager.OnSegmentOpened += UpdateItems;
-            _itemData = Singleton<InventoryMain>.Instance.GetItemsByType(_itemDataType);
+            _itemData = InventoryMain.Instance.GetItemsByType(_itemDataType);
 
             // Assumes there are at least as many slots as items, otherwise _slots[i] is out of
             // range.
@@ -66,13 +66,13 @@ namespace VALLATRO.Potion.Crafting
 
         public override bool Add(SO_ItemData itemData)
         {
-            Singleton<InventoryMain>.Instance.AddItem(itemData);
+            InventoryMain.Instance.AddItem(itemData);
             return true;
         }
 
         public override void Remove(SO_ItemData itemData)
         {
-            Singleton<InventoryMain>.Instance.UseItem(itemData);
+            InventoryMain.Instance.UseItem(itemData);
         }
     }
 }

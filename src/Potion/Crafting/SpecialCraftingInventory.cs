@@ -15,7 +15,7 @@ namespace VALLATRO.Potion.Crafting
         protected override void Start()
         {
             HomeSegmentManager.OnSegmentOpened += UpdateItems;
-            _itemData = Singleton<InventoryMain>.Instance.GetSpecialIngredients();
+            _itemData = InventoryMain.Instance.GetSpecialIngredients();
 
             for (int i = 0; i < _itemData.Length; i++)
             {
